@@ -184,7 +184,7 @@ namespace StarterGame2D.Dialog
 			currChar += "Attack: " + currCharacter.Attack + "\n";
 			currChar += "Defense: " + currCharacter.Defense + "\n";
 			currChar += "Agility: " + currCharacter.Agility + "\n";
-			currChar += "Element: " + (currCharacter.EquippedSpice != null ? currCharacter.EquippedSpice.Affinity : ElementalAffinity.Neutral).ToString() + "\n";
+			currChar += "Element: " + (currCharacter.EquippedSpice != null ? currCharacter.EquippedSpice.Affinity : ElementalAffinity.None).ToString() + "\n";
 
 			return currChar;
 		}

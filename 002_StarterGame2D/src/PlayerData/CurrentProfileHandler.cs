@@ -358,7 +358,7 @@ namespace StarterGame2D.Profile
             {
                 // Setup the container and path
                 StorageContainer container = m_CurrentStorageDevice.OpenContainer(TITLE_NAME);
-                String filePath = container.Path + @"\worldData.xml";
+                String filePath = Path.Combine(container.Path, "worldData.xml");
 
                 // World data exist .. if we have made a save game file at least once
                 if (File.Exists(filePath) == true)
@@ -532,7 +532,7 @@ namespace StarterGame2D.Profile
             {
                 // Container (defaults to My Documents\XBOX 360\Save\TITLE_NAME)
                 StorageContainer container = m_CurrentStorageDevice.OpenContainer(TITLE_NAME);
-                String filePath = container.Path + @"\" + filename;
+                String filePath = Path.Combine(container.Path, filename);
 
                 // The serializer
                 XmlSerializer serializer = new XmlSerializer(typeof(T));
@@ -597,7 +597,7 @@ namespace StarterGame2D.Profile
                 if (container != null && container.StorageDevice != null)
                 {
                     // Create XML in the container
-                    String filePath = container.Path + @"\" + filename;
+                    String filePath = Path.Combine(container.Path, filename);
 
 
                     // Make sure we have enough space before we attempt to write the save file

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Input;
 using GarageGames.Torque.Core;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.Util;
-using GarageGames.Torque.XNA;
 using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.GUI;
 using GarageGames.Torque.Materials;

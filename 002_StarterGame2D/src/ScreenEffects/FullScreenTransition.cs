@@ -5,7 +5,6 @@ using ExtensionLib.GameScene;
 using GarageGames.Torque.Core;
 using GarageGames.Torque.Materials;
 using GarageGames.Torque.T2D;
-using StarterGame2DWP7.Components;
 using ExtensionLib;
 #else
 using Microsoft.Xna.Framework;

@@ -6,8 +6,6 @@ using GarageGames.Torque.Core;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.Materials;
 using GarageGames.Torque.GUI;
-using GarageGames.Torque.XNA;
-using GarageGames.Torque.SimObjectComponents;
 
 using StarterGame2D.Components;
 

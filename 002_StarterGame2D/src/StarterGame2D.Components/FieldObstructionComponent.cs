@@ -1,6 +1,5 @@
 using System;
 using GarageGames.Torque.Core;
-using GarageGames.Torque.SceneGraph;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.Util;
 using GarageGames.Torque.T2D;

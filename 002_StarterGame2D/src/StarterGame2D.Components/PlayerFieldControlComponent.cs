@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using GarageGames.Torque.Core;
 using GarageGames.Torque.Sim;
-using GarageGames.Torque.SceneGraph;
 using GarageGames.Torque.T2D;
 using GarageGames.Torque.MathUtil;
 

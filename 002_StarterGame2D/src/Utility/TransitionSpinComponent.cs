@@ -5,10 +5,7 @@ using GarageGames.Torque.T2D;
 using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.GameUtil;
 using GarageGames.Torque.Util;
-using GarageGames.Torque.T2D.Particles;
 using GarageGames.Torque.Sim;
-using GarageGames.Torque.Serialization;
-using GarageGames.Torque.XNA;
 using GarageGames.Torque.Materials;
 using StarterGame2D.ScreenEffects;
 
@@ -73,7 +70,7 @@ namespace StarterGame2D.Components
 			return _currentScale;
 		}
 
-		public void SetScale( float scaleVal, bool bImmediate )
+		public void SetScale( float scaleVal, bool bImmediate = false )
 		{
 			_targetScale = scaleVal;
 

@@ -7,19 +7,19 @@ namespace StarterGame2D.WorldInfo
         #region Public Members
         public WorldLocation _DefaultWorldLocationSelection;
 
-        public bool[] _LocationUnlocked = new bool[(int)WorldLocation.NumWorldLocations];
-        public bool[] _LocationCleared = new bool[(int)WorldLocation.NumWorldLocations];
-        public bool[] _QuestItemFound = new bool[(int)WorldLocation.NumWorldLocations];
+        public bool[] _LocationUnlocked = new bool[(int)WorldLocation.MAX];
+        public bool[] _LocationCleared = new bool[(int)WorldLocation.MAX];
+        public bool[] _QuestItemFound = new bool[(int)WorldLocation.MAX];
         #endregion
         #region Constructor
         public WorldSaveData()
         {
-            for (int i = 0; i < (int)WorldLocation.NumWorldLocations; i++)
+            for (int i = 0; i < (int)WorldLocation.MAX; i++)
             {
                 _LocationCleared[i] = false;
                 _LocationUnlocked[i] = false;
             }
-            for (int i = 0; i < (int)WorldLocation.NumWorldLocations; i++)
+            for (int i = 0; i < (int)WorldLocation.MAX; i++)
             {
                 _QuestItemFound[i] = false;
             }

@@ -206,7 +206,7 @@ namespace StarterGame2D.Entities
         /// </summary>
         /// <param name="addAmount"></param>
         /// <param name="spicePointAmount"></param>
-        public void AddExperiencePoints(int addAmount, int spicePointAmount)
+        public void AddExperiencePoints(int addAmount, int spicePointAmount = 0)
         {
             _experienceTable.SetExperiencePoints(_experienceTable.Experience + addAmount);
             _AddToSpellKnowledge(spicePointAmount);

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using Engine.GameState;
-using StarterGame2D.Screens;
-using StarterGame2D.Entities.Magic;
 using StarterGame2D.WorldInfo;
-using ExtensionMethods;
 using StarterGame2D.ScenarioEvents.EventConditions;
 using StarterGame2D.ScenarioEvents;
 using StarterGame2D.Components;

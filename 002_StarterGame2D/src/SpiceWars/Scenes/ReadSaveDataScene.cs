@@ -2,7 +2,6 @@
 
 using StarterGame2D.Profile;
 #if WINDOWS_PHONE
-    using StarterGame2DWP7.Scenes;
 #else
     using StarterGame2D.Scenes;
 #endif
@@ -39,7 +38,7 @@ namespace StarterGame2D.Scenes
 
         protected override ErrorMessages GetErrorMessage()
         {
-            if (CurrentProfileHandler.ErrorStatus != ProfileErrorTypes.NONE)
+            if (CurrentProfileHandler.ErrorStatus != GamerErrorStatus.None)
                 return GetProfileErrorType(CurrentProfileHandler.ErrorStatus);
             else
                 return ErrorMessages.NoUser;

@@ -2,7 +2,6 @@ using System;
 using GarageGames.Torque.Core;
 using GarageGames.Torque.Materials;
 using GarageGames.Torque.Sim;
-using GarageGames.Torque.SceneGraph;
 using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -57,7 +56,7 @@ namespace StarterGame2D.Components
             return _currentAlpha;
         }
 
-        public void SetAlpha(float alphaVal, bool bImmediate)
+        public void SetAlpha(float alphaVal, bool bImmediate = false)
         {
             _targetAlpha = alphaVal;
 

@@ -1,12 +1,10 @@
 #if WINDOWS_PHONE
-using StarterGame2DWP7;
 using Microsoft.Xna.Framework;
 using GarageGames.Torque.Core;
 using Microsoft.Xna.Framework.Media;
 using System.Collections.Generic;
 using ExtensionLib;
 using GarageGames.Torque.MathUtil;
-using GarageGames.Torque.XNA;
 using GarageGames.Torque.Util;
 #else
 using StarterGame2D;
@@ -16,7 +14,6 @@ using Microsoft.Xna.Framework.Graphics;
 using GarageGames.Torque.Core;
 using Microsoft.Xna.Framework;
 using GarageGames.Torque.Materials;
-using GarageGames.Torque.PathNode;
 using GarageGames.Torque.T2D;
 using ExtensionLib.Utilities;
 using Microsoft.Xna.Framework.Input;

@@ -1,8 +1,6 @@
-using GarageGames.Torque.XNA;
 using Microsoft.Xna.Framework;
 using StarterGame2D.Profile;
 using GarageGames.Torque.GameUtil;
-using ExtensionLib.Loading;
 
 namespace StarterGame2D.Scenes
 {
@@ -40,7 +38,7 @@ namespace StarterGame2D.Scenes
         }
         protected override ErrorMessages GetErrorMessage()
         {
-            if (CurrentProfileHandler.ErrorStatus != ProfileErrors.None)
+            if (CurrentProfileHandler.ErrorStatus != GamerErrorStatus.None)
                 return GetProfileErrorType(CurrentProfileHandler.ErrorStatus);
 
             return ErrorMessages.NoUser;

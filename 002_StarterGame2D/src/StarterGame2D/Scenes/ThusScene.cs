@@ -1,15 +1,11 @@
 using ExtensionLib.GameScene;
-using ExtensionLib.Loading;
 using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework;
-using StarterGame2D.Components.UI;
 using GarageGames.Torque.Core;
-using StarterGame2D.Menu;
 using StarterGame2D.Sound;
 using StarterGame2D.WorldInfo;
 using StarterGame2D.ScreenEffects;
 using StarterGame2D.Utility;
-using StarterGame2D.Transitions;
 
 namespace StarterGame2D.Scenes
 {

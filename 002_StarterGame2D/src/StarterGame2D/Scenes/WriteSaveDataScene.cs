@@ -49,7 +49,7 @@ namespace StarterGame2D.Scenes
 
         protected override ErrorMessages GetErrorMessage()
         {
-            if (CurrentProfileHandler.ErrorStatus != GamerErrorStatus.NoError)
+            if (CurrentProfileHandler.ErrorStatus != GamerErrorStatus.None)
             {
                 return GetProfileErrorType(CurrentProfileHandler.ErrorStatus);
             }

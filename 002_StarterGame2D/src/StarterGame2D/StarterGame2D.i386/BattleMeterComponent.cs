@@ -1,5 +1,4 @@
 #if WINDOWS_PHONE
-using StarterGame2DWP7;
 #else
 using StarterGame2D;
 #endif
@@ -12,7 +11,6 @@ using GarageGames.Torque.Sim;
 using GarageGames.Torque.T2D;
 using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.Util;
-using GarageGames.Torque.XNA;
 using GarageGames.Torque.Materials;
 using StarterGame2D.Utility;
 using Microsoft.Xna.Framework.Graphics;

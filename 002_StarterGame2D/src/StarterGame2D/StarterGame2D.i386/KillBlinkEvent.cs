@@ -1,11 +1,9 @@
 #if WINDOWS_PHONE
-using StarterGame2DWP7;
 using Microsoft.Xna.Framework;
 using GarageGames.Torque.Core;
 using Microsoft.Xna.Framework.Media;
 using ExtensionLib;
 using GarageGames.Torque.MathUtil;
-using GarageGames.Torque.XNA;
 using GarageGames.Torque.Util;
 #else
 using StarterGame2D;
@@ -18,7 +16,6 @@ using GarageGames.Torque.Core;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.T2D;
 using GarageGames.Torque.Util;
-using GarageGames.Torque.XNA;
 using GarageGames.Torque.GUI;
 using GarageGames.Torque.Platform;
 using StarterGame2D.Sound;

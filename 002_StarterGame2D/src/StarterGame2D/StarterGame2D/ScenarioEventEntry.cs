@@ -8,7 +8,6 @@ using GarageGames.Torque.Core;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.T2D;
 using GarageGames.Torque.Util;
-using GarageGames.Torque.XNA;
 using GarageGames.Torque.GUI;
 using GarageGames.Torque.Platform;
 using StarterGame2D.Sound;

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using GarageGames.Torque.Core;
-using GarageGames.Torque.Core.Xml;
 using GarageGames.Torque.GameUtil;
 using GarageGames.Torque.Platform;
 using GarageGames.Torque.GUI;
@@ -15,7 +14,6 @@ using ExtensionLib.Utilities;
 using StarterGame2D.Scenes;
 using StarterGame2D.Utility;
 using GarageGames.Torque.T2D;
-using GarageGames.Torque.SceneGraph;
 using GarageGames.Torque.Util;
 using StarterGame2D.WorldInfo;
 using StarterGame2D.Components;
@@ -104,14 +102,14 @@ namespace StarterGame2D
             m_ProfileHandler = new Profile.CurrentProfileHandler();
 
             m_SceneStack = new GameSceneStack(this);
-            m_SceneStack.Push(new InitialScene());
+            m_SceneStack.Push(Array.IndexOf(Environment.GetCommandLineArgs(), "-test") > 0 ? (ExtensionLib.GameScene.GameScene)new TestSelectionScene() : new InitialScene());
         }
 
         protected override void LoadContent()
         {
             ExtensionLib.Utilities.DebugText.LoadResources(GraphicsDevice, Content);
-            ExtensionLib.Utilities.DebugText.FontColor = Microsoft.Xna.Framework.Graphics.Color.White;
-            ExtensionLib.Utilities.DebugText.FontShadowColor = Microsoft.Xna.Framework.Graphics.Color.Black;
+            ExtensionLib.Utilities.DebugText.FontColor = Microsoft.Xna.Framework.Color.White;
+            ExtensionLib.Utilities.DebugText.FontShadowColor = Microsoft.Xna.Framework.Color.Black;
             Sound.SoundSystem.Initialize();
             ScreenEffects.ScreenEffectSystem.Initialize(Content);
             ScreenEffects.FullScreenTransition.Initialize();

@@ -5,7 +5,6 @@ using GarageGames.Torque.GUI;
 using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.T2D;
-using GarageGames.Torque.Console;
 using GarageGames.Torque.Platform;
 using GarageGames.Torque.Util;
 using Microsoft.Xna.Framework;

@@ -5,7 +5,6 @@ using GarageGames.Torque.GUI;
 using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.T2D;
-using GarageGames.Torque.Console;
 using GarageGames.Torque.Platform;
 using GarageGames.Torque.Util;
 using Microsoft.Xna.Framework;
@@ -202,7 +201,7 @@ namespace StarterGame2D.Components
         private void SetPositionFromSceneObject()
         {
 
-            GameObjectTypeId typeId = _sceneObject.ObjectType;
+            TorqueObjectType typeId = _sceneObject.ObjectType;
             List<GUISceneview> foundSceneviews = TorqueObjectDatabase.Instance.FindObjects<GUISceneview>();
             T2DSceneCamera foundCamera = (T2DSceneCamera)TorqueObjectDatabase.Instance.FindObject("Camera"); ;
             foreach (GUISceneview sceneView in foundSceneviews)

@@ -4,7 +4,6 @@ using GarageGames.Torque.Materials;
 using GarageGames.Torque.Util;
 using GarageGames.Torque.Core;
 using GarageGames.Torque.MathUtil;
-using GarageGames.Torque.XNA;
 using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework;
 using GarageGames.Torque.Sim;

@@ -1,19 +1,15 @@
 using GarageGames.Torque.Core;
 using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.Sim;
-using GarageGames.Torque.SceneGraph;
 using GarageGames.Torque.T2D;
 using GarageGames.Torque.Materials;
-using GarageGames.Torque.RenderManager;
 using GarageGames.Torque.Platform;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using TGE = GarageGames.Torque.Core.TorqueEngineComponent;
 using ExtensionLib.GameScene;
 using ExtensionLib.Utilities;
-using ExtensionLib.ObjectPool;
 
-using StarterGame2D.Common;
 using StarterGame2D.Components;
 using StarterGame2D.Entities;
 using StarterGame2D.Sound;

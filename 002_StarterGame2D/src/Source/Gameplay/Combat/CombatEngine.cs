@@ -4,7 +4,6 @@ using System.Text;
 using Microsoft.Xna.Framework;
 using GarageGames.Torque.Core;
 using GarageGames.Torque.Sim;
-using GarageGames.Torque.Xui;
 using ExtensionLib.Utilities;
 
 using StarterGame2D.Dialog;

@@ -4,7 +4,6 @@ using System.Linq;
 
 using GarageGames.Torque.Core;
 using GarageGames.Torque.MathUtil;
-using GarageGames.Torque.XNA;
 using GarageGames.Torque.T2D;
 
 using Microsoft.Xna.Framework;

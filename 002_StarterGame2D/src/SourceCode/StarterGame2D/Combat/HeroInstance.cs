@@ -5,12 +5,10 @@ using System.Text;
 
 using GarageGames.Torque.Core;
 using GarageGames.Torque.MathUtil;
-using GarageGames.Torque.XNA;
 using GarageGames.Torque.T2D;
 
 using StarterGame2D.Combat.Actions;
 using StarterGame2D.Dialog;
-using StarterGame2D.Player;
 using StarterGame2D.Entities;
 
 using Microsoft.Xna.Framework;
@@ -65,7 +63,7 @@ namespace StarterGame2D.Combat
                         {
                         string dialogString = "";
                         int choiceCount = 0;
-                        for (int choiceIndex = 0; choiceIndex < (int)HeroActionChoice.Count; choiceIndex++)
+                        for (int choiceIndex = 0; choiceIndex < (int)HeroActionChoice.MAX; choiceIndex++)
                             {
                             choiceCount = choiceIndex;
                             dialogString += _GetActionString((HeroActionChoice)choiceIndex);
@@ -76,7 +74,7 @@ namespace StarterGame2D.Combat
                                 dialogString += NoSpellsAtAll() ? " [NO SPELLS]" : " [MP TOO LOW]";
                                 }
 
-                            if (choiceIndex < (int)(HeroActionChoice.Count - 1))
+                            if (choiceIndex < (int)(HeroActionChoice.MAX - 1))
                                 {
                                 dialogString += "\n";
                                 }

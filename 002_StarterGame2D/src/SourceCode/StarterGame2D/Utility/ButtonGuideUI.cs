@@ -3,7 +3,6 @@ using System.Text;
 using GarageGames.Torque.Core;
 using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.T2D;
-using GarageGames.Torque.XNA;
 
 using StarterGame2D.Dialog;
 using StarterGame2D.Profile;

@@ -4,7 +4,7 @@ using StarterGame2D.ScenarioEvents;
 using StarterGame2D.WorldInfo;
 using Microsoft.Xna.Framework;
 using StarterGame2D.ScenarioEvents.EventConditions;
-using StarterGame2D.ScenarioEvents.TriggerConditions;
+using StarterGame2D.Components;
 
 namespace StarterGame2D.Entities.ScenarioSettings
 {

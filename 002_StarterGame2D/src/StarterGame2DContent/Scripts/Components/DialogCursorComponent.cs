@@ -7,7 +7,6 @@ using GarageGames.Torque.Core;
 using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.T2D;
-using GarageGames.Torque.SceneGraph;
 using GarageGames.Torque.Util;
 
 using StarterGame2D.Dialog;

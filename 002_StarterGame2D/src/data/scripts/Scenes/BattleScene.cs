@@ -31,8 +31,8 @@ namespace StarterGame2D.Scenes
 
             Sound.SoundSystem.Play(
                 StarterGame2D.Combat.CombatEngine.IsBossBattle == false ?
-                Sound.SoundDefs.RandomBattleMusic :
-                Sound.SoundDefs.FinalBattleMusic);
+                Sound.SoundDefs.BattleMusic :
+                Sound.SoundDefs.BossBattleMusic);
 
             _combatUI = new Combat.CombatUI();
             return _combatUI.Initialize();

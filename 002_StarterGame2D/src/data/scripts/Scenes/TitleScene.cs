@@ -139,7 +139,7 @@ namespace StarterGame2D.Scenes
 
                             if (_bTrialMode == true)
                             {
-                                GoToNextScene(new LongAgoScene());
+                                GoToNextScene(new PrepTrialDataScene());
                             }
                             else
                             {

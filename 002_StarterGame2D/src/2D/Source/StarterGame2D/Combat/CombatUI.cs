@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GarageGames.Torque.Core;
-using GarageGames.Torque.GFX;
-using GarageGames.Torque.SceneGraph;
 using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework;
 using StarterGame2D.Components;

@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 using GarageGames.Torque.Core;
-using GarageGames.Torque.Core.Xml;
-using GarageGames.Torque.GFX;
 using GarageGames.Torque.MathUtil;
-using GarageGames.Torque.SceneGraph;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.T2D;
 using GarageGames.Torque.Util;
-using GarageGames.Torque.XNA;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;

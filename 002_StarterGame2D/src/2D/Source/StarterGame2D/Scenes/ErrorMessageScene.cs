@@ -1,6 +1,4 @@
 using GarageGames.Torque.Core;
-using GarageGames.Torque.GFX;
-using GarageGames.Torque.SceneGraph;
 using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework;
 

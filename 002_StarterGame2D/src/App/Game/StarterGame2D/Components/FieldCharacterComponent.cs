@@ -5,15 +5,11 @@ using GarageGames.Torque.T2D;
 using GarageGames.Torque.Sim;
 
 using StarterGame2D.Entities;
-using StarterGame2D.Common;
 using StarterGame2D.WorldInfo;
-using StarterGame2D.Gui;
 using StarterGame2D.Scenes;
 using StarterGame2D.Dialog;
 using StarterGame2D.ScreenEffects;
-using StarterGame2D.Fade;
 using ExtensionLib.GameScene;
-using ExtensionLib.Events;
 using ExtensionLib.Utilities;
 
 using Microsoft.Xna.Framework;

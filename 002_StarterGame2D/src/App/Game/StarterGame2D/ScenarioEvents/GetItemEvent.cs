@@ -1,6 +1,5 @@
 using GarageGames.Torque.Core;
 using StarterGame2D.WorldInfo;
-using ExtensionLib.Events;
 using ExtensionLib.GameScene;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;

@@ -1,13 +1,8 @@
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.Core;
-using GarageGames.Torque.SceneGraph;
 using GarageGames.Torque.GUI;
-using GarageGames.Torque.RenderManager;
 using GarageGames.Torque.T2D;
-using GarageGames.Torque.XNA;
 using GarageGames.Torque.Materials;
-using StarterGame2D.Gui;
-using StarterGame2D.Common;
 using StarterGame2D.Sound;
 
 using ExtensionLib.GameScene;

@@ -3,13 +3,11 @@ namespace StarterGame2D.Entities.ScenarioSettings
     using System.Collections.Generic;
     using System.Linq;
     using System.Text;
-    using GarageGames.Torque.Stasis;
     using GarageGames.Torque.T2D;
     using StarterGame2D.WorldInfo;
     using StarterGame2D.ScenarioEvents;
     using StarterGame2D.ScenarioEvents.EventConditions;
     using StarterGame2D.Sound;
-    using StarterGame2D.Sprites;
     using StarterGame2D.Components;
 
     /// <summary>

@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework;
 
 using GarageGames.Torque.Core;
 using GarageGames.Torque.Sim;
-using GarageGames.Torque.XNA;
 using GarageGames.Torque.Util;
 
 using StarterGame2D.WorldInfo;

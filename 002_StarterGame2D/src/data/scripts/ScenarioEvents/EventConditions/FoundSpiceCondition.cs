@@ -2,7 +2,6 @@ using System;
 using GarageGames.Torque.Core;
 using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.T2D;
-using GarageGames.Torque.SceneGraph;
 using StarterGame2D.Entities;
 
 namespace StarterGame2D.ScenarioEvents.EventConditions
