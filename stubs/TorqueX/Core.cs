@@ -52,6 +52,11 @@ namespace GarageGames.Torque.Core
         public bool IsRegistered { get; internal set; }
 
         /// <summary>
+        /// A template of a level: registered to be found by name and cloned; its components are not registered.
+        /// </summary>
+        public bool IsTemplate { get; set; }
+
+        /// <summary>
         /// Set to true to have the object unregistered at the end of the current tick.
         /// </summary>
         public bool MarkForDelete { get; set; }
@@ -68,6 +73,7 @@ namespace GarageGames.Torque.Core
         {
             TorqueObject obj = (TorqueObject)MemberwiseClone();
             obj.IsRegistered = false;
+            obj.IsTemplate = false;
             obj.MarkForDelete = false;
             obj._components = new TorqueComponentContainer(obj);
             foreach (TorqueComponent component in _components._list)
@@ -169,6 +175,10 @@ namespace GarageGames.Torque.Core
             }
             obj.IsRegistered = true;
             _objects.Add(obj);
+            if (obj.IsTemplate)
+            {
+                return;
+            }
             foreach (TorqueComponent component in obj.Components._list.ToArray())
             {
                 component._OnRegister(obj);
@@ -182,7 +192,7 @@ namespace GarageGames.Torque.Core
             {
                 return;
             }
-            foreach (TorqueComponent component in obj.Components._list.ToArray())
+            foreach (TorqueComponent component in obj.IsTemplate ? new TorqueComponent[0] : obj.Components._list.ToArray())
             {
                 component._OnUnregister();
             }

@@ -9,15 +9,16 @@ namespace StarterGame2D.Dialog
 {
     /// <summary>
     /// Opens, moves and closes the game's dialogs, one of each type, and holds the choice state of the text menu.
-    /// A dialog is a clone of its type's template object, carrying the text component(s) of the template
-    /// (a SpriteFontComponent; for a menu a FontMenuComponent and a DialogCursorComponent).
+    /// A dialog is a clone of the nine pieces of its type's frame (DialogFrameParts): the center piece carries the
+    /// text component(s) of the template (a SpriteFontComponent; for a menu a FontMenuComponent and a
+    /// DialogCursorComponent), the border pieces are mounted around it.
     /// </summary>
     public static class DialogSystem
     {
         /// <summary>Time, in seconds, a dialog takes to move onto or off of the screen</summary>
         private const float TRANSITION_TIME = 0.3f;
 
-        private static T2DSceneObject[] _templates = new T2DSceneObject[(int)DialogTypes.MAX];
+        private static T2DSceneObject[,] _templates = new T2DSceneObject[(int)DialogTypes.MAX, (int)DialogFrameParts.MAX];
         private static DialogInstance[] _dialogs = new DialogInstance[(int)DialogTypes.MAX];
 
         private static int _cursorIndex;
@@ -40,15 +41,20 @@ namespace StarterGame2D.Dialog
         /// <summary>Height of one option line: the line spacing of the text menu template</summary>
         public static float OptionHeight
         {
-            get { return _templates[(int)DialogTypes.TextMenu].Components.FindComponent<FontMenuComponent>().CursorHeight; }
+            get { return _templates[(int)DialogTypes.TextMenu, (int)DialogFrameParts.CC].Components.FindComponent<FontMenuComponent>().CursorHeight; }
         }
 
         /// <summary>
-        /// Sets the object of the common level that dialogs of this type are cloned from.
+        /// Sets the frame of the common level that dialogs of this type are cloned from: templateName names its
+        /// center piece ("frameCC"), the other pieces end in the other part names ("frameUL" ... "frameLR").
         /// </summary>
         public static void InitializeDialogTemplate(DialogTypes type, string templateName)
         {
-            _templates[(int)type] = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(templateName);
+            string frameName = templateName.Substring(0, templateName.Length - DialogFrameParts.CC.ToString().Length);
+            for (int part = 0; part < (int)DialogFrameParts.MAX; part++)
+            {
+                _templates[(int)type, part] = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(frameName + ((DialogFrameParts)part).ToString());
+            }
         }
 
         /// <summary>
@@ -59,11 +65,17 @@ namespace StarterGame2D.Dialog
             DialogInstance dialog = _dialogs[(int)type];
             if (dialog != null && dialog.State != DialogStates.Hidden)
             {
-                dialog.SceneObject.MarkForDelete = true;
+                dialog.Delete();
             }
 
             dialog = new DialogInstance();
-            dialog.SceneObject = (T2DSceneObject)_templates[(int)type].Clone();
+            dialog.Parts = new T2DSceneObject[(int)DialogFrameParts.MAX];
+            for (int part = 0; part < (int)DialogFrameParts.MAX; part++)
+            {
+                dialog.Parts[part] = (T2DSceneObject)_templates[(int)type, part].Clone();
+                dialog.Parts[part].ObjectType = TorqueObjectDatabase.Instance.GetObjectType("dialog");
+            }
+            dialog.SceneObject = dialog.Parts[(int)DialogFrameParts.CC];
             dialog.TextComponent = dialog.SceneObject.Components.FindComponent<SpriteFontComponent>();
             dialog.TextComponent.Text = text;
             dialog.SceneObject.Size = size;
@@ -77,6 +89,20 @@ namespace StarterGame2D.Dialog
 
             TorqueObjectDatabase.Instance.Register(dialog.SceneObject);
             ProcessList.Instance.AddTickCallback(dialog.SceneObject, dialog);
+
+            // the border: corners keep their size, edges stretch along the center piece
+            for (int part = 0; part < (int)DialogFrameParts.MAX; part++)
+            {
+                if (part != (int)DialogFrameParts.CC)
+                {
+                    int column = part % 3;
+                    int row = part / 3;
+                    T2DSceneObject piece = dialog.Parts[part];
+                    piece.Size = new Vector2(column == 1 ? size.X : piece.Size.X, row == 1 ? size.Y : piece.Size.Y);
+                    TorqueObjectDatabase.Instance.Register(piece);
+                    piece.Mount(dialog.SceneObject, "", new Vector2(column - 1, row - 1), 0.0f, false);
+                }
+            }
         }
 
         /// <summary>
@@ -234,6 +260,7 @@ namespace StarterGame2D.Dialog
         private class DialogInstance : ITickObject
         {
             public T2DSceneObject SceneObject;
+            public T2DSceneObject[] Parts;
             public SpriteFontComponent TextComponent;
             public Vector2 StartPosition;
             public Vector2 EndPosition;
@@ -263,9 +290,17 @@ namespace StarterGame2D.Dialog
                     }
                     else
                     {
-                        SceneObject.MarkForDelete = true;
+                        Delete();
                         State = DialogStates.Hidden;
                     }
+                }
+            }
+
+            public void Delete()
+            {
+                foreach (T2DSceneObject part in Parts)
+                {
+                    part.MarkForDelete = true;
                 }
             }
 
