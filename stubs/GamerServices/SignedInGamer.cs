@@ -23,11 +23,9 @@ namespace Microsoft.Xna.Framework.GamerServices
         public static event EventHandler<SignedInEventArgs> SignedIn;
 
         /// <summary>
-        /// Fired when a gamer signs out (no gamer signs out in the stand-in)
+        /// Fired when a gamer signs out (only a test signs a gamer out)
         /// </summary>
-#pragma warning disable CS0067
         public static event EventHandler<SignedOutEventArgs> SignedOut;
-#pragma warning restore CS0067
 
         #endregion
 
@@ -45,6 +43,16 @@ namespace Microsoft.Xna.Framework.GamerServices
             _signedInGamers.Add(gamer);
             if (SignedIn != null)
                 SignedIn(null, new SignedInEventArgs(gamer));
+        }
+
+        /// <summary>
+        /// Removes a gamer from the signed in gamers and fires SignedOut
+        /// </summary>
+        internal static void SignOut(SignedInGamer gamer)
+        {
+            _signedInGamers.Remove(gamer);
+            if (SignedOut != null)
+                SignedOut(null, new SignedOutEventArgs(gamer));
         }
 
         /// <summary>

@@ -14,6 +14,11 @@ namespace Microsoft.Xna.Framework.Storage
 
         private readonly string _rootPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
 
+        /// <summary>
+        /// Whether the drive is plugged in (only a test unplugs it)
+        /// </summary>
+        internal static bool Connected = true;
+
         #endregion
 
         internal StorageDevice()
@@ -21,11 +26,11 @@ namespace Microsoft.Xna.Framework.Storage
         }
 
         /// <summary>
-        /// The local drive is always connected
+        /// Whether the drive is connected
         /// </summary>
         public bool IsConnected
         {
-            get { return true; }
+            get { return Connected; }
         }
 
         /// <summary>

@@ -260,7 +260,8 @@ namespace GarageGames.Torque.Sim
 
                 if (isDown != wasDown)
                 {
-                    if (isDown && GUICanvas.AcceptNewDeviceNumber)
+                    // the keyboard is no player's controller: it leaves DeviceNumber unset
+                    if (isDown && GUICanvas.AcceptNewDeviceNumber && binding.Device != KeyboardDevice)
                     {
                         GUICanvas.DeviceNumber = binding.Device;
                     }
