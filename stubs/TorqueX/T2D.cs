@@ -65,6 +65,11 @@ namespace GarageGames.Torque.T2D
 
         internal void _UpdateMount()
         {
+            // an object leaves its mount once the mount is no longer registered
+            if (_mountParent != null && !_mountParent.IsRegistered)
+            {
+                _mountParent = null;
+            }
             if (_mountParent != null)
             {
                 Position = _mountParent.Position + _mountOffset * _mountParent.Size * 0.5f;
