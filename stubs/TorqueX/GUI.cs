@@ -71,11 +71,6 @@ namespace GarageGames.Torque.GUI
             get { return new Vector2(1280.0f, 720.0f); }
         }
 
-        public GUIControl ContentControl
-        {
-            get { return _contentControl; }
-        }
-
         public void SetContentControl(GUIControl control)
         {
             _contentControl = control;

@@ -34,16 +34,15 @@ namespace GarageGames.Torque.Core
         public TorqueEngineSettings Settings { get; } = new TorqueEngineSettings();
 
         /// <summary>
-        /// The assemblies whose types levels may name.
+        /// Keeps the assemblies whose types levels may name.
         /// </summary>
-        public List<Assembly> Assemblies { get; } = new List<Assembly>();
-
         public void RegisterAssembly(Assembly assembly)
         {
-            Assemblies.Add(assembly);
+            _assemblies.Add(assembly);
         }
 
         private static TorqueEngineComponent _instance = new TorqueEngineComponent();
+        private List<Assembly> _assemblies = new List<Assembly>();
     }
 }
 

@@ -187,7 +187,7 @@ namespace GarageGames.Torque.Sim
     /// </summary>
     public class InputManager
     {
-        public const int KeyboardDevice = 4;
+        private const int KeyboardDevice = 4;
 
         public static InputManager Instance
         {

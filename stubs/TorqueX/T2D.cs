@@ -102,11 +102,6 @@ namespace GarageGames.Torque.T2D
             get { return _animationData; }
         }
 
-        public uint AnimationFrame
-        {
-            get { return _animationFrame; }
-        }
-
         /// <summary>
         /// True until the animation played has run for its duration.
         /// </summary>

@@ -17,11 +17,6 @@ namespace GarageGames.Torque.Util
             get { return _items[index]; }
         }
 
-        public int Count
-        {
-            get { return _items.Length; }
-        }
-
         private T[] _items;
     }
 }
