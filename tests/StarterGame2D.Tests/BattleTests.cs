@@ -143,7 +143,7 @@ namespace StarterGame2D.Tests
             _Tick(0, A);
             yield return GameHost.Until(() => CombatEngine.Phase == CombatPhase.Fled, 120, "retreat");
             Assert.Contains("Discretion is the better part of valor.  Keep telling yourself that.", _Texts());
-            yield return GameHost.Until(() => GameHost.Top is FieldScene && GameHost.Top.IsActive(), 1200, "back to the field");
+            yield return GameHost.Until(() => GameHost.Top is IdleScene && GameHost.Top.IsActive(), 1200, "back to the field");
         }
 
         [Fact]
@@ -206,7 +206,7 @@ namespace StarterGame2D.Tests
             Assert.Contains(EntityDatabase.GetSpell(SpellTypes.FireWave1), jack.InherentSpellList);
             Assert.Equal(dennyLevel, denny.Level);
             Assert.Single(denny.InherentSpellList);
-            yield return GameHost.Until(() => GameHost.Top is FieldScene && GameHost.Top.IsActive(), 1200, "back to the field");
+            yield return GameHost.Until(() => GameHost.Top is IdleScene && GameHost.Top.IsActive(), 1200, "back to the field");
         }
 
         [Fact]
@@ -241,23 +241,6 @@ namespace StarterGame2D.Tests
 
         #region Helpers
 
-        /// <summary>The field scene a battle returns to.</summary>
-        private class FieldScene : GameScene
-        {
-            protected override bool DoInitialize()
-            {
-                return true;
-            }
-
-            protected override void DoUpdate(GameTime gameTime)
-            {
-            }
-
-            protected override void DoCleanup()
-            {
-            }
-        }
-
         private static HeroData _Hero(CreatureTypes type, int experience, SpiceTypes spice)
         {
             HeroData hero = (HeroData)EntityDatabase.GetCreature(type);
@@ -282,7 +265,7 @@ namespace StarterGame2D.Tests
             ScenarioInfoSystem.QueueBattle(encounter);
             RandomNumber.Seed(seed);
             ScenarioInfoSystem.PrepareNextBattle();
-            yield return GameHost.StartScene(new FieldScene());
+            yield return GameHost.StartScene(new IdleScene());
             yield return _CloseMenu();
             GameHost.Stack.Push(new BattleScene());
             yield return GameHost.Until(() => GameHost.Top is BattleScene && GameHost.Top.IsActive(), 600, "battle scene");

@@ -194,24 +194,5 @@ namespace StarterGame2D.Tests
                 return !FullScreenTransition.Transitioning();
             }, 300, "end of the transition");
         }
-
-        /// <summary>
-        /// A scene that does nothing, so no scene starts transitions of its own.
-        /// </summary>
-        public class IdleScene : GameScene
-        {
-            protected override bool DoInitialize()
-            {
-                return true;
-            }
-
-            protected override void DoUpdate(GameTime gameTime)
-            {
-            }
-
-            protected override void DoCleanup()
-            {
-            }
-        }
     }
 }

@@ -281,19 +281,7 @@ namespace StarterGame2D.Tests
         internal static IEnumerator EndField()
         {
             yield return GameHost.StartScene(new IdleScene());
-            ScenarioInfoSystem.CancelCurrentEvent();
-            ScenarioInfoSystem.QueueEvent("");
-            ScenarioInfoSystem.ResetBattleStatus();
-            ScenarioInfoSystem.ClearExitStatus();
-            ScenarioInfoSystem.ClearCharacterList();
-            foreach (T2DSceneObject obj in TorqueObjectDatabase.Instance.FindObjects<T2DSceneObject>())
-            {
-                if (!obj.IsTemplate && obj.Components.FindComponent<FieldCharacterComponent>() != null)
-                {
-                    obj.MarkForDelete = true;
-                }
-            }
-            TorqueObjectDatabase.Instance.FindObject<T2DSceneCamera>("Camera").Mount(null, "", false);
+            yield return Field.Cleanup();
             DialogSystem.CloseDialog(DialogTypes.StandardText, Vector2.Zero);
         }
 
@@ -354,22 +342,6 @@ namespace StarterGame2D.Tests
         private static void Near(Vector2 expected, Vector2 actual)
         {
             Assert.True(Vector2.Distance(expected, actual) < 0.1f, "expected " + expected + ", got " + actual);
-        }
-
-        private class IdleScene : GameScene
-        {
-            protected override bool DoInitialize()
-            {
-                return true;
-            }
-
-            protected override void DoUpdate(GameTime gameTime)
-            {
-            }
-
-            protected override void DoCleanup()
-            {
-            }
         }
     }
 }

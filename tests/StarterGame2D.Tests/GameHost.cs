@@ -130,7 +130,8 @@ namespace StarterGame2D.Tests
         }
 
         /// <summary>
-        /// Clears the scene stack (cleaning up the active scenes) and pushes this scene; waits until it runs.
+        /// Clears the scene stack (the active scenes exit, dropping their input, and are cleaned up) and pushes this
+        /// scene; waits until it runs.
         /// </summary>
         public static IEnumerator StartScene(GameScene scene)
         {
@@ -139,6 +140,7 @@ namespace StarterGame2D.Tests
             {
                 if (old.IsActive())
                 {
+                    old.Exit();
                     old.Cleanup();
                 }
             }
@@ -146,6 +148,7 @@ namespace StarterGame2D.Tests
             {
                 if (old.IsActive())
                 {
+                    old.Exit();
                     old.Cleanup();
                 }
             }
@@ -315,6 +318,25 @@ namespace StarterGame2D.Tests
             public void InterpolateTick(float k)
             {
             }
+        }
+    }
+
+    /// <summary>
+    /// A scene that does nothing: it holds the top of the stack so that no scene of the game runs.
+    /// </summary>
+    public class IdleScene : GameScene
+    {
+        protected override bool DoInitialize()
+        {
+            return true;
+        }
+
+        protected override void DoUpdate(GameTime gameTime)
+        {
+        }
+
+        protected override void DoCleanup()
+        {
         }
     }
 }

@@ -238,23 +238,6 @@ namespace StarterGame2D.Tests
         }
     }
 
-    /// <summary>A scene that does nothing: events run without the field scene's battles and exits.</summary>
-    public class HoldScene : GameScene
-    {
-        protected override bool DoInitialize()
-        {
-            return true;
-        }
-
-        protected override void DoUpdate(GameTime gameTime)
-        {
-        }
-
-        protected override void DoCleanup()
-        {
-        }
-    }
-
     /// <summary>
     /// What a field level holds for the events (party, statues, effects, templates); events run through
     /// ScenarioInfoSystem at 60 updates a frame, the player holding A, the texts and music recorded.
@@ -269,7 +252,7 @@ namespace StarterGame2D.Tests
         public static IEnumerator Setup(WorldLocation location, params CreatureTypes[] party)
         {
             yield return Cleanup();
-            yield return GameHost.StartScene(new HoldScene());
+            yield return GameHost.StartScene(new IdleScene());
             WorldInfoSystem.Reset();
             WorldInfoSystem.SetChosenWorldLocation(location);
             PartyInfoSystem.ResetParty();

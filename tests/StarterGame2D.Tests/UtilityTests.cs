@@ -60,7 +60,7 @@ namespace StarterGame2D.Tests
 
         private IEnumerator DebugTextSteps()
         {
-            yield return GameHost.StartScene(new EffectsTests.IdleScene());
+            yield return GameHost.StartScene(new IdleScene());
             SpriteFont font = GameHost.Game.Content.Load<SpriteFont>("Fonts/DebugText");
             try
             {
@@ -127,7 +127,7 @@ namespace StarterGame2D.Tests
 
         private IEnumerator SpriteFontSteps()
         {
-            yield return GameHost.StartScene(new EffectsTests.IdleScene());
+            yield return GameHost.StartScene(new IdleScene());
             SpriteFontDrawable drawable = new SpriteFontDrawable(GameHost.Game);
             drawable.FontPath = "Fonts/TestFont";
             drawable.Text = "Legend of the Rune Lords";
