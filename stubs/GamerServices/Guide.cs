@@ -26,12 +26,12 @@ namespace Microsoft.Xna.Framework.GamerServices
         }
 
         /// <summary>
-        /// True while the game is unpaid. Only tests set it; no game code does.
+        /// True while the game is unpaid. Only the tests set it (internal, visible to StarterGame2D.Tests).
         /// </summary>
         public static bool IsTrialMode
         {
             get { return _isTrialMode; }
-            set { _isTrialMode = value; }
+            internal set { _isTrialMode = value; }
         }
 
         /// <summary>

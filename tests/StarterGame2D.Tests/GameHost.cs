@@ -11,6 +11,7 @@ using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using StarterGame2D.Components;
+using StarterGame2D.Dialog;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -130,8 +131,8 @@ namespace StarterGame2D.Tests
         }
 
         /// <summary>
-        /// Clears the scene stack (the active scenes exit, dropping their input, and are cleaned up) and pushes this
-        /// scene; waits until it runs.
+        /// Clears the scene stack (the active scenes exit, dropping their input, and are cleaned up), closes the
+        /// dialogs and, once they are closed, pushes this scene; waits until it runs.
         /// </summary>
         public static IEnumerator StartScene(GameScene scene)
         {
@@ -154,6 +155,21 @@ namespace StarterGame2D.Tests
             }
             Scenes.Clear();
             exiting.Clear();
+            // a button guide about to show opens after Hide: close again until all stay closed
+            for (int frame = 0; !_AllDialogsClosed(); frame++)
+            {
+                if (frame >= 120)
+                {
+                    throw new TimeoutException("the dialogs did not close");
+                }
+                Profile.CurrentProfileUI.Hide();
+                Utility.ButtonGuideUI.Hide();
+                for (int type = 0; type < (int)DialogTypes.MAX; type++)
+                {
+                    DialogSystem.CloseDialog((DialogTypes)type, Vector2.Zero);
+                }
+                yield return null;
+            }
             Stack.Push(scene);
             yield return Until(() => scene.IsActive(), 10, "scene start");
         }
@@ -164,6 +180,18 @@ namespace StarterGame2D.Tests
             sprite.Name = name;
             sprite.Size = size;
             return sprite;
+        }
+
+        private static bool _AllDialogsClosed()
+        {
+            for (int type = 0; type < (int)DialogTypes.MAX; type++)
+            {
+                if (!DialogSystem.IsDialogClosed((DialogTypes)type))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         private static void _Start()
