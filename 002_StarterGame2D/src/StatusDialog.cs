@@ -144,7 +144,10 @@ namespace StarterGame2D.Dialog
 				equippedSpiceIndex = 0;
 			}
 
-			currChar.EquippedSpice = PartyInfoSystem.PartySpice[ equippedSpiceIndex ];
+			if( PartyInfoSystem.PartySpice.Count > 0 )
+			{
+				currChar.EquippedSpice = PartyInfoSystem.PartySpice[ equippedSpiceIndex ];
+			}
 
 			_UpdateCharacterDisplay();
 		}

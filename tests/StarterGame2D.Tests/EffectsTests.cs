@@ -9,6 +9,7 @@ using GarageGames.Torque.Materials;
 using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
+using StarterGame2D.Components;
 using StarterGame2D.ScreenEffects;
 using StarterGame2D.Sound;
 using Xunit;
@@ -63,6 +64,10 @@ namespace StarterGame2D.Tests
                 Assert.InRange(bloom.CombineMaterial.BloomIntensity, 5.0f, 5.5f);
                 yield return GameHost.Frames(20);
                 Assert.Equal(10.0f, bloom.CombineMaterial.BloomIntensity);
+                // the instant flag hands the new value on at once
+                ScreenEffectSystem.SetParameterTarget(0.0f, true);
+                Assert.Equal(0.5f, bloom.CombineMaterial.BloomIntensity);
+                ScreenEffectSystem.SetParameterTarget(1.0f, true);
 
                 // saturation starts at the target (1) and ramps down to 0.5: base saturation over [1, 3]
                 ScreenEffectSystem.SetEffectType(ScreenEffectType.Saturation);
@@ -127,6 +132,12 @@ namespace StarterGame2D.Tests
                 Assert.False(fade.Visible);
                 Assert.Equal(Vector2.Zero, spin.Size);
                 Assert.Equal(1.0f, bloom.CombineMaterial.FaderHack);
+
+                // faded out by ticks, then shown at once
+                TransitionFadeComponent fader = fade.Components.FindComponent<TransitionFadeComponent>();
+                fader.SetAlpha(1.0f, true);
+                Assert.True(fade.Visible);
+                fader.SetAlpha(0.0f, true);
             }
             finally
             {

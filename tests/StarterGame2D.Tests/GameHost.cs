@@ -155,7 +155,7 @@ namespace StarterGame2D.Tests
             }
             Scenes.Clear();
             exiting.Clear();
-            // a button guide about to show opens after Hide: close again until all stay closed
+            // close the dialogs, again each frame until all stay closed
             for (int frame = 0; !_AllDialogsClosed(); frame++)
             {
                 if (frame >= 120)

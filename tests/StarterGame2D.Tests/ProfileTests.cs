@@ -81,6 +81,22 @@ namespace StarterGame2D.Tests
             yield return GameHost.Until(() => GameHost.Top is TitleScene, 600, "title");
         }
 
+        [Fact]
+        public void AFailedStorageChoiceStartsTheProfileReadOver()
+        {
+            RunRestoring(StorageChoiceFails());
+        }
+
+        private IEnumerator StorageChoiceFails()
+        {
+            yield return SignIn();
+            // the selector's end call throws: it is handed a result that the selector did not give
+            object handler = typeof(StarterGame2D.Game).GetField("m_ProfileHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameHost.Game);
+            typeof(CurrentProfileHandler).GetMethod("StorageSelectionCompleted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handler, new object[] { null });
+            Assert.False(CurrentProfileHandler.GamerReadComplete);
+            yield return GameHost.Until(() => CurrentProfileHandler.GamerReadComplete, 10, "profile read and storage chosen again");
+        }
+
         [Theory]
         [InlineData(GuideStrings.UseLSToSelectPressAToDecide, true, true, "*: Choose  ': Decide  &: BUY GAME!")]
         [InlineData(GuideStrings.WorldMapControls, false, true, "*: Choose  ': Decide  ): Back")]

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using StarterGame2D.Dialog;
 using StarterGame2D.Entities;
 using StarterGame2D.ScreenEffects;
@@ -74,10 +75,18 @@ namespace StarterGame2D.Tests
             Assert.EndsWith("Element: Fire\n", Field.DialogText(DialogTypes.StatusCharacterStats));
             Assert.Contains("Rune Spells:\n Fire Wave I [", Field.DialogText(DialogTypes.StatusSpellList));
 
-            // RB from the last wraps to the first; B closes
+            // RB from the last wraps to the first
             yield return GameHost.Frames(31);
             GameHost.Tick(GameHost.MoveOf(0, 0, 5));
             Assert.Equal("Jack", Field.DialogText(DialogTypes.StatusCharacterHeader));
+
+            // with no runes, X leaves the rune as it is
+            PartyInfoSystem.PartySpiceTypes = new List<SpiceTypes>();
+            yield return GameHost.Frames(31);
+            GameHost.Tick(GameHost.MoveOf(0, 0, 2));
+            Assert.Same(EntityDatabase.GetSpice(SpiceTypes.RedZone), PartyInfoSystem.PartyMembers[0].EquippedSpice);
+
+            // B closes
             GameHost.Tick(GameHost.MoveOf(0, 0, 1));
             Assert.False(StatusScreenSystem.IsActive());
             yield return GameHost.Until(() => DialogSystem.IsDialogClosed(DialogTypes.StatusSpiceList), 60);

@@ -3,9 +3,12 @@ using System.Collections;
 using System.IO;
 using System.Reflection;
 using ExtensionLib.GameScene;
+using GarageGames.Torque.Core;
 using GarageGames.Torque.GUI;
+using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
+using StarterGame2D.Components;
 using StarterGame2D.Dialog;
 using StarterGame2D.Profile;
 using StarterGame2D.Scenes;
@@ -99,6 +102,33 @@ namespace StarterGame2D.Tests
             Assert.Same(title, GameHost.Top);
             Assert.False(DialogSystem.ChoiceMade());
             Assert.True(SceneFlowTests.Shown(DialogTypes.TextMenu));
+        }
+
+        [Fact]
+        public void MenuWithNoTransitionTimeMovesItsCursorAtOnce()
+        {
+            SceneFlowTests.RunThenIdle(NoTransitionTime());
+        }
+
+        private IEnumerator NoTransitionTime()
+        {
+            FontMenuComponent template = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("menuCC").Components.FindComponent<FontMenuComponent>();
+            template.TransitionTime = 0.0f;
+            try
+            {
+                yield return OpenMenu(new TitleScene(), Keys.Z, "Play Trial\nBuy (It's Cheap!)\nQuit");
+                GameHost.Tick(GameHost.MoveOf(0, -1));
+                yield return GameHost.Frames(2);
+                Assert.Equal(1, DialogSystem.GetCursorIndex());
+                Assert.True(DialogSystem.DialogInputEnabled);
+                T2DSceneObject menu = TorqueObjectDatabase.Instance.FindObjects<T2DSceneObject>().FindLast(o => !o.IsTemplate && o.Components.FindComponent<FontMenuComponent>() != null);
+                T2DSceneObject cursor = (T2DSceneObject)typeof(FontMenuComponent).GetField("_CursorInstance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu.Components.FindComponent<FontMenuComponent>());
+                Assert.Equal(menu.Position.Y + 28 * 1.5f, cursor.Position.Y, 3);
+            }
+            finally
+            {
+                template.TransitionTime = 0.1f;
+            }
         }
 
         [Fact]

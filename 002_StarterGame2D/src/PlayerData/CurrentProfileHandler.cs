@@ -166,7 +166,7 @@ namespace StarterGame2D.Profile
 
                 // Restart this proceeding if this is the case
                 if (m_CurrentGamerProfile == null)
-                    m_GamerPrepStatus = GamerPrepStatus.BeginChooseStorage;
+                    m_GamerPrepStatus = GamerPrepStatus.BeginReadProfile;
                 else
                     m_GamerPrepStatus = GamerPrepStatus.Done;
             }
@@ -544,7 +544,7 @@ namespace StarterGame2D.Profile
                     {
 
                         // Read the file stream
-                        TextReader worldTextReader = new StreamReader(filePath);
+                        using TextReader worldTextReader = new StreamReader(filePath);
                         returnSaveDataItem = (T)serializer.Deserialize(worldTextReader);
 
                         // Close up our stream - we are reading what we want (so no reason to rewrite)
@@ -617,7 +617,7 @@ namespace StarterGame2D.Profile
                         XmlSerializer serializer = new XmlSerializer(saveDataItem.GetType());
 
                         // World data - comes first
-                        TextWriter worldTextWriter = new StreamWriter(filePath);
+                        using TextWriter worldTextWriter = new StreamWriter(filePath);
 
                         // Write stuff out in this object (yay world data)
                         serializer.Serialize(worldTextWriter, saveDataItem);

@@ -101,7 +101,7 @@ namespace StarterGame2D.Scenes
 				GoToNextScene();
 			}
 
-            base.OnUpButton(val);
+            base.OnAButton(val);
 		}
 
 		protected override void OnStartButton(float val)
@@ -111,7 +111,7 @@ namespace StarterGame2D.Scenes
 				GoToNextScene();
 			}
 
-            base.OnUpButton(val);
+            base.OnStartButton(val);
 		}
 		#endregion Events
 	}

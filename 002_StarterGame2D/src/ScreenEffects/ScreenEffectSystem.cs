@@ -86,6 +86,7 @@ namespace StarterGame2D.ScreenEffects
             if (bInstant)
             {
                 _parameterCurrent = _parameterTarget;
+                UpdateParameter();
             }
         }
 

@@ -84,6 +84,7 @@ namespace StarterGame2D.Sound
                 lastMusic.Play();
                 System.Threading.Thread.Sleep(10);
                 lastMusic.Stop(AudioStopOptions.Immediate);
+                lastMusic.Dispose();
             }
         }
 

@@ -64,6 +64,7 @@ namespace StarterGame2D.Components
             {
                 _currentAlpha = _targetAlpha;
                 SceneObject.VisibilityLevel = _currentAlpha;
+                SceneObject.Visible = _currentAlpha == 0 ? false : true;
             }
         }
 

@@ -91,7 +91,7 @@ namespace StarterGame2D.Scenes
             }
 
             // propagate input
-            base.OnUpButton(val);
+            base.OnAButton(val);
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace StarterGame2D.Scenes
                 GoToNextScene();
             }
             // propagate input
-            base.OnUpButton(val);
+            base.OnStartButton(val);
         }
 
         #endregion

@@ -78,7 +78,7 @@ namespace StarterGame2D.Scenes
                 GoToNextScene();
             }
 
-            base.OnUpButton(val);
+            base.OnAButton(val);
         }
 
         protected override void OnStartButton(float val)
@@ -88,7 +88,7 @@ namespace StarterGame2D.Scenes
                 GoToNextScene();
             }
 
-            base.OnUpButton(val);
+            base.OnStartButton(val);
         }
     }
 }

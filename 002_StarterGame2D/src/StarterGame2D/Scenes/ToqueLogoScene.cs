@@ -94,7 +94,7 @@ namespace StarterGame2D.Scenes
             }
 
             // propagate input
-            base.OnUpButton(val);
+            base.OnAButton(val);
         }
 
         /// <summary>
@@ -110,7 +110,7 @@ namespace StarterGame2D.Scenes
             }
 
             // propagate input
-            base.OnUpButton(val);
+            base.OnStartButton(val);
         }
 
         #endregion

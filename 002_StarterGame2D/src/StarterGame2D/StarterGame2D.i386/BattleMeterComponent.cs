@@ -124,7 +124,7 @@ namespace StarterGame2D.Components
 
             _meterFillInstance = _meterFillTemplate.Clone() as T2DSceneObject;
             TorqueObjectDatabase.Instance.Register(_meterFillInstance);
-            SpiceHelper.MakeSpriteColorBlended(_meterFillTemplate as T2DStaticSprite);
+            SpiceHelper.MakeSpriteColorBlended(_meterFillInstance as T2DStaticSprite);
 
             return true;
         }

@@ -103,7 +103,7 @@ namespace StarterGame2D.Scenes
             {
                 m_TestSceneMenu.PressDown();
             }
-            base.OnUpButton(val);
+            base.OnDownButton(val);
         }
 
         protected override void OnLeftButton(System.Single val)
@@ -112,7 +112,7 @@ namespace StarterGame2D.Scenes
             {
                 m_TestSceneMenu.PressLeft();
             }
-            base.OnUpButton(val);
+            base.OnLeftButton(val);
         }
 
         protected override void OnRightButton(System.Single val)
@@ -121,7 +121,7 @@ namespace StarterGame2D.Scenes
             {
                 m_TestSceneMenu.PressRight();
             }
-            base.OnUpButton(val);
+            base.OnRightButton(val);
         }
 
         protected override void OnAButton(System.Single val)
@@ -130,7 +130,7 @@ namespace StarterGame2D.Scenes
             {
                 m_TestSceneMenu.PressDecide();
             }
-            base.OnUpButton(val);
+            base.OnAButton(val);
         }
 
         protected override void OnStartButton(System.Single val)
@@ -139,7 +139,7 @@ namespace StarterGame2D.Scenes
             {
                 m_TestSceneMenu.PressDecide();
             }
-            base.OnUpButton(val);
+            base.OnStartButton(val);
         }
 
         #endregion

@@ -26,7 +26,7 @@ namespace StarterGame2D.WorldInfo
 
         private static int _randomBattleCooldownCounter = 0;
         private static bool _timeToExit = false;
-        private static string _queuedBattle;
+        private static string _queuedBattle = "";
         private static bool _randomBattleQueued;
         private static string _queuedEvent;
         private static ScenarioEvent _currEvent;

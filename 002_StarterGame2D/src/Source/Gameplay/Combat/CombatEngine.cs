@@ -369,7 +369,7 @@ namespace StarterGame2D.Combat
                     _UpdateCheckForVictory(gameTime);
                     break;
                 case CombatPhase.EndRound:
-                    ChangePhase(CombatPhase.DetermineInitiative);
+                    ChangePhase(CombatPhase.BeginRound);
                     break;
                 case CombatPhase.Victory:
                     _UpdateCombatEnd(gameTime);
@@ -425,7 +425,7 @@ namespace StarterGame2D.Combat
 
             //See if it's time to pick
             bool bPicked = false;
-            for (int i = 0; i < _combatants.Length; i++)
+            for (int i = 0; i < _combatants.Length && !bPicked; i++)
             {
                 List<CreatureInstance> rInstances = _combatants[i];
 

@@ -701,9 +701,9 @@ namespace StarterGame2D.Combat
             // if we fail all the checks here, we'll be safe to return null! :)
             SpellData healingSpell = null;
 
-            // we'll start by pegging "power" at 0 and linearly increasing 
+            // we'll start by pegging "power" below 0 and linearly increasing 
             // it after each iteration through the spells checked
-            int power = 0;
+            int power = -1;
 
             // loop through all our spells
             foreach (SpellData spell in SpellList)

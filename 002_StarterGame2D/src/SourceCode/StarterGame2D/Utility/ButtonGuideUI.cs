@@ -59,6 +59,7 @@ namespace StarterGame2D.Utility
             {
             DialogSystem.CloseDialog(DialogTypes.ButtonGuide, SpiceHelper.LowerRightCorner);
             _UIState = ButtonGuideUIState.Hidden;
+            _showTimer = 0;
             }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace StarterGame2D.Components
                              CursorHeight * _CurrentSelection +
                              CursorHeight * 0.5f;
 
-            _CursorInstance.Position = Vector2.Lerp(_CursorInstance.Position, positionDest, 1.0f - (_TransitionCountdown / TransitionTime));
+            _CursorInstance.Position = Vector2.Lerp(_CursorInstance.Position, positionDest, _TransitionCountdown > 0 ? 1.0f - (_TransitionCountdown / TransitionTime) : 1.0f);
 
             if (_TransitionCountdown == 0)
             {
@@ -113,7 +113,7 @@ namespace StarterGame2D.Components
             {
                 _CurrentSelection = newSelection;
                 _TransitionCountdown = TransitionTime;
-                DialogSystem.DialogInputEnabled = false;
+                DialogSystem.DialogInputEnabled = _TransitionCountdown <= 0;
             }
         }
 

@@ -115,7 +115,7 @@ namespace StarterGame2D.Scenes
             {
                 GoToNextScene();   
             }
-            base.OnUpButton(val);
+            base.OnAButton(val);
         }
 
         protected override void OnStartButton(float val)
@@ -124,7 +124,7 @@ namespace StarterGame2D.Scenes
             {
                 GoToNextScene();   
             }
-            base.OnUpButton(val);
+            base.OnStartButton(val);
         }
 
 
