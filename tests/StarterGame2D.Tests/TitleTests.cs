@@ -122,8 +122,9 @@ namespace StarterGame2D.Tests
                 Assert.Equal(1, DialogSystem.GetCursorIndex());
                 Assert.True(DialogSystem.DialogInputEnabled);
                 T2DSceneObject menu = TorqueObjectDatabase.Instance.FindObjects<T2DSceneObject>().FindLast(o => !o.IsTemplate && o.Components.FindComponent<FontMenuComponent>() != null);
-                T2DSceneObject cursor = (T2DSceneObject)typeof(FontMenuComponent).GetField("_CursorInstance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu.Components.FindComponent<FontMenuComponent>());
-                Assert.Equal(menu.Position.Y + 28 * 1.5f, cursor.Position.Y, 3);
+                FontMenuComponent options = menu.Components.FindComponent<FontMenuComponent>();
+                T2DSceneObject cursor = (T2DSceneObject)typeof(FontMenuComponent).GetField("_CursorInstance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(options);
+                Assert.Equal(menu.Position.Y + options.CursorHeight * 1.5f, cursor.Position.Y, 3);
             }
             finally
             {
