@@ -79,8 +79,7 @@ namespace StarterGame2D
                 }
                 catch (Exception ex)
                 {
-                    Microsoft.Xna.Framework.Game exceptionGame = new ExceptionGame(ex);
-                    exceptionGame.Run();
+                    new ExceptionGame(ex).Run();
                 }
             }
         }
@@ -91,7 +90,7 @@ namespace StarterGame2D
 
             Viewport vp = GraphicsDevice.Viewport;
             Rectangle tsa = vp.TitleSafeArea;
-            ExtensionLib.Utilities.DebugText.BasePos = new Vector2(tsa.Left, vp.TitleSafeArea.Top);
+            ExtensionLib.Utilities.DebugText.BasePos = new Vector2(tsa.Left, tsa.Top);
 
             base.Initialize();
 

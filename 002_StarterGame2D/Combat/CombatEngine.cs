@@ -34,7 +34,7 @@ namespace StarterGame2D.Combat
 
         private const float MAGIC_RECOVERY_RATE = 0.25f; //How much magic you get back every turn
 
-        private static List<CreatureInstance>[] _combatants = new List<CreatureInstance>[2];   //0: Player, 1: Monster.  Making this a list so we can have multiple monsters at some point.
+        private static List<CreatureInstance>[] _combatants = new List<CreatureInstance>[(int)CombatAllegiance.MAX];   //0: Player, 1: Monster.  Making this a list so we can have multiple monsters at some point.
 
         private static CombatPhase _phase;
         private static int _currentRound;
@@ -46,7 +46,7 @@ namespace StarterGame2D.Combat
 
         private static int _initiativeAtStartOfPick;    //So we can interpolate the initiative counter to make it look prettier
         private static int _nextHighestInitiative;
-        private static float _timeUntilNextInitative;
+        private static float _timeUntilNextInitiative;
 
         private static string _battleGroundPath;
 
@@ -62,7 +62,7 @@ namespace StarterGame2D.Combat
         {
             _phase = CombatPhase.NotStarted;
             
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < (int)CombatAllegiance.MAX; i++)
             {
                 _combatants[i] = new List<CreatureInstance>(16);
             }
@@ -134,12 +134,12 @@ namespace StarterGame2D.Combat
 
         public static List<CreatureInstance> PlayerCombatants
         {
-            get { return _combatants[0]; }
+            get { return _combatants[(int)CombatAllegiance.Player]; }
         }
 
         public static List<CreatureInstance> MonsterCombatants
         {
-            get { return _combatants[1]; }
+            get { return _combatants[(int)CombatAllegiance.Monster]; }
         }
 
         public static string BattleGroundPath
@@ -241,9 +241,7 @@ namespace StarterGame2D.Combat
             }
 
             int iAttackBonus = attacker.Attack;
-            int iFinalDamage = (iMappedAttack * BASE_DAMAGE_MULTIPLIER + iAttackBonus);
-
-            return iFinalDamage;
+            return iMappedAttack * BASE_DAMAGE_MULTIPLIER + iAttackBonus;
         }
 
         public static float CalculateAffinityDefenseMultiplier(StarterGame2D.Entities.ElementalAffinity attackAffinity, StarterGame2D.Entities.ElementalAffinity defenseAffinity)
@@ -410,18 +408,18 @@ namespace StarterGame2D.Combat
             _nextHighestInitiative = _GetHighestInitiative();
             
             //Start initiative animation
-            _timeUntilNextInitative = UNIT_PICKING_TIME;
+            _timeUntilNextInitiative = UNIT_PICKING_TIME;
         }
 
         private static void _UpdatePickUnit(GameTime gameTime)
         {
             //Update initiative animation
-            _timeUntilNextInitative -= (float)gameTime.ElapsedGameTime.TotalSeconds;
-            if (_timeUntilNextInitative < 0.0f)
+            _timeUntilNextInitiative -= (float)gameTime.ElapsedGameTime.TotalSeconds;
+            if (_timeUntilNextInitiative < 0.0f)
             {
-                _timeUntilNextInitative = 0.0f;
+                _timeUntilNextInitiative = 0.0f;
             }
-            _initiativeCounter = _nextHighestInitiative + ((_initiativeAtStartOfPick - _nextHighestInitiative) * (_timeUntilNextInitative / UNIT_PICKING_TIME));
+            _initiativeCounter = _nextHighestInitiative + ((_initiativeAtStartOfPick - _nextHighestInitiative) * (_timeUntilNextInitiative / UNIT_PICKING_TIME));
 
             //See if it's time to pick
             bool bPicked = false;
@@ -562,7 +560,7 @@ namespace StarterGame2D.Combat
             foreach (CreatureInstance rMonster in MonsterCombatants)
             {
                 iExperience += rMonster.XPValue;
-                fSpice += (float)rMonster.SpiceValue;
+                fSpice += rMonster.SpiceValue;
             }
 
             List<StarterGame2D.Entities.HeroData> levelUpHeroes = new List<StarterGame2D.Entities.HeroData>(PartyInfoSystem.PartyMembers.Count);

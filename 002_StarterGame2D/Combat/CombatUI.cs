@@ -132,8 +132,8 @@ namespace StarterGame2D.Combat
                 return;
 
             // Allocate placement positions
-            _creaturePositions = new List<Vector2>[2][];
-            for (int iAllegiance = 0; iAllegiance < 2; ++iAllegiance)
+            _creaturePositions = new List<Vector2>[(int)CombatAllegiance.MAX][];
+            for (int iAllegiance = 0; iAllegiance < (int)CombatAllegiance.MAX; ++iAllegiance)
             {
                 _creaturePositions[iAllegiance] = new List<Vector2>[MAX_LAYOUT_SIZE];
             }
@@ -169,14 +169,14 @@ namespace StarterGame2D.Combat
         {
             foreach (CreatureInstance creature in creatureList)
             {
-                string diplayPrefix;
+                string displayPrefix;
                 if (creature == CombatEngine.CurrentCreature)
-                    diplayPrefix = " >[";
+                    displayPrefix = " >[";
                 else
-                    diplayPrefix = "  [";
+                    displayPrefix = "  [";
 
                 ExtensionLib.Utilities.DebugText.Output(
-                    diplayPrefix + 
+                    displayPrefix + 
                     creature.DisplayName +"] HP: " +
                     creature.HP + "/" + creature.MaxHP + " MP: " +
                     creature.MP + "/" + creature.MaxMP + " Attack: " +

@@ -18,8 +18,8 @@ namespace StarterGame2D.Combat
     public class HeroInstance : CreatureInstance
         {
         List<CreatureInstance> _currentTargetList;
-        HeroPrompState _promptState;
-        HeroPrompState _nextPromptState;
+        HeroPromptState _promptState;
+        HeroPromptState _nextPromptState;
 
         /// <summary>
         /// Constructor
@@ -27,7 +27,7 @@ namespace StarterGame2D.Combat
         public HeroInstance(CombatAllegiance allegiance, CreatureData creatureData) :
             base(allegiance, creatureData)
             {
-            _promptState = HeroPrompState.Done;
+            _promptState = HeroPromptState.Done;
             }
 
         /// <summary>
@@ -38,15 +38,15 @@ namespace StarterGame2D.Combat
         public override void PromptForAction(List<CreatureInstance> allyList, List<CreatureInstance> enemyList)
             {
             _PromptForActionCommon(allyList, enemyList);
-            _promptState = HeroPrompState.Starting;
-            _nextPromptState = HeroPrompState.Starting;
+            _promptState = HeroPromptState.Starting;
+            _nextPromptState = HeroPromptState.Starting;
             
 
             // let's show the action choices
-            ChangePromptState(HeroPrompState.SelectingAction, false);
+            ChangePromptState(HeroPromptState.SelectingAction, false);
             }
 
-        void ChangePromptState(HeroPrompState newPrompt, bool bInstant)
+        void ChangePromptState(HeroPromptState newPrompt, bool bInstant)
             {
             if (bInstant)
                 {
@@ -55,11 +55,11 @@ namespace StarterGame2D.Combat
 
                 switch (_promptState)
                     {
-                    case HeroPrompState.WaitingOnDialog:
+                    case HeroPromptState.WaitingOnDialog:
                         {
                         break;
                         }
-                    case HeroPrompState.SelectingAction:
+                    case HeroPromptState.SelectingAction:
                         {
                         string dialogString = "";
                         int choiceCount = 0;
@@ -84,7 +84,7 @@ namespace StarterGame2D.Combat
                         _OpenDialog(choiceCount + 1, dialogString);
                         break;
                         }
-                    case HeroPrompState.SelectingSpell:
+                    case HeroPromptState.SelectingSpell:
                         {
                         string dialogString = "";
 
@@ -112,7 +112,7 @@ namespace StarterGame2D.Combat
                         _OpenDialog(SpellList.Count, dialogString);
                         break;
                         }
-                    case HeroPrompState.SelectingTarget:
+                    case HeroPromptState.SelectingTarget:
                         {
                         // make sure we're picking the right target list
                         if (_currentAction.TargetAllies)
@@ -139,7 +139,7 @@ namespace StarterGame2D.Combat
                         _OpenDialog(_currentTargetList.Count, dialogString);
                         break;
                         }
-                    case HeroPrompState.Done:
+                    case HeroPromptState.Done:
                         {
                         _decidedOnAction = true;
                         break;
@@ -148,7 +148,7 @@ namespace StarterGame2D.Combat
                 }
             else
                 {
-                _promptState = HeroPrompState.WaitingOnDialog;
+                _promptState = HeroPromptState.WaitingOnDialog;
                 _nextPromptState = newPrompt;
                 }
             }
@@ -161,7 +161,7 @@ namespace StarterGame2D.Combat
             {
             switch (_promptState)
                 {
-                case HeroPrompState.WaitingOnDialog:
+                case HeroPromptState.WaitingOnDialog:
                     {
                     // are we clear to move on to the next prompt state, yet?
                     if (!DialogSystem.IsDialogTransitioning(DialogTypes.TextMenu))
@@ -171,7 +171,7 @@ namespace StarterGame2D.Combat
                         }
                     break;
                     }
-                case HeroPrompState.SelectingAction:
+                case HeroPromptState.SelectingAction:
                     {
                     // check for a choice made
                     if (DialogSystem.ChoiceMade())
@@ -198,7 +198,7 @@ namespace StarterGame2D.Combat
                         }
                     break;
                     }
-                case HeroPrompState.SelectingSpell:
+                case HeroPromptState.SelectingSpell:
                     {
                     // check for a choice made
                     if (DialogSystem.ChoiceMade())
@@ -227,7 +227,7 @@ namespace StarterGame2D.Combat
                         }
                     break;
                     }
-                case HeroPrompState.SelectingTarget:
+                case HeroPromptState.SelectingTarget:
                     {
                     // check for a choice made
                     if (DialogSystem.ChoiceMade())
@@ -292,7 +292,7 @@ namespace StarterGame2D.Combat
                     _currentAction.Instigator = this;
 
                     // select a target
-                    ChangePromptState(HeroPrompState.SelectingTarget, false);
+                    ChangePromptState(HeroPromptState.SelectingTarget, false);
                     break;
                     }
                 case HeroActionChoice.Defend:
@@ -305,13 +305,13 @@ namespace StarterGame2D.Combat
                     _currentAction.Target = this;
 
                     // we're done
-                    ChangePromptState(HeroPrompState.Done, false);
+                    ChangePromptState(HeroPromptState.Done, false);
                     break;
                     }
                 case HeroActionChoice.Magic:
                     {
                     // select from the current spell list
-                    ChangePromptState(HeroPrompState.SelectingSpell, false);
+                    ChangePromptState(HeroPromptState.SelectingSpell, false);
                     break;
                     }
                 case HeroActionChoice.Run:
@@ -324,7 +324,7 @@ namespace StarterGame2D.Combat
                     _currentAction.Target = this;
 
                     // we're done
-                    ChangePromptState(HeroPrompState.Done, false);
+                    ChangePromptState(HeroPromptState.Done, false);
                     break;
                     }
                 }
@@ -352,7 +352,7 @@ namespace StarterGame2D.Combat
             DialogSystem.ResetChoice();
 
             // select a target
-            ChangePromptState(HeroPrompState.SelectingTarget, false);
+            ChangePromptState(HeroPromptState.SelectingTarget, false);
             }
 
         /// <summary>
@@ -373,7 +373,7 @@ namespace StarterGame2D.Combat
             DialogSystem.ResetChoice();
 
             // we're done
-            ChangePromptState(HeroPrompState.Done, false);
+            ChangePromptState(HeroPromptState.Done, false);
             }
 
         /// <summary>
@@ -385,7 +385,7 @@ namespace StarterGame2D.Combat
             DialogSystem.CloseDialog(DialogTypes.TextMenu, AvatarPosition);
 
             // prompt again for an action
-            ChangePromptState(HeroPrompState.SelectingAction, false);
+            ChangePromptState(HeroPromptState.SelectingAction, false);
             }
 
         /// <summary>

@@ -66,9 +66,9 @@ namespace StarterGame2D.Components
         public override void CopyTo(TorqueComponent obj)
         {
             base.CopyTo(obj);
-            WorldMapCloudComponent obj2 = obj as WorldMapCloudComponent;
-            obj2.PositionVariation = this.PositionVariation;
-            obj2.AltitudeVariation = this.AltitudeVariation;
+            WorldMapCloudComponent component = obj as WorldMapCloudComponent;
+            component.PositionVariation = this.PositionVariation;
+            component.AltitudeVariation = this.AltitudeVariation;
         }
 
 

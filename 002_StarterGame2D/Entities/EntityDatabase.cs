@@ -21,83 +21,63 @@ namespace StarterGame2D.Entities
     }
 
     //Creature data
-    static CreatureData[] _creatureList = new CreatureData[10];
+    static CreatureData[] _creatureList = new CreatureData[(int)CreatureTypes.MAX];
     public static CreatureData GetCreature(CreatureTypes type)
     {
-      CreatureData data = null;
-      int index = (int)type;
-      data = _creatureList[index];
-      return data;
+      return _creatureList[(int)type];
     }
 
     private static void AddToCreatureList(CreatureData creature)
     {
-      int index = (int)creature.Type;
-      _creatureList[index] = creature;
+      _creatureList[(int)creature.Type] = creature;
     }
 
     //Spell data
-    static SpellData[] _spellList = new SpellData[12];
+    static SpellData[] _spellList = new SpellData[(int)SpellTypes.MAX];
     public static SpellData GetSpell(SpellTypes type)
     {
-      SpellData data = null;
-      int index = (int)type;
-      data = _spellList[index];
-      return data;
+      return _spellList[(int)type];
     }
 
     private static void AddToSpellList(SpellData spell)
     {
-      int index = (int)spell.Type;
-      _spellList[index] = spell;
+      _spellList[(int)spell.Type] = spell;
     }
 
     //Spice Data
-    static SpiceData[] _spiceList = new SpiceData[12];
+    static SpiceData[] _spiceList = new SpiceData[(int)SpiceTypes.MAX];
     public static SpiceData GetSpice(SpiceTypes type)
     {
-      SpiceData data = null;
-      int index = (int)type;
-      data = _spiceList[index];
-      return data;
+      return _spiceList[(int)type];
     }
 
     private static void AddToSpiceList(SpiceData spice)
     {
-      int index = (int)spice.Type;
-      _spiceList[index] = spice;
+      _spiceList[(int)spice.Type] = spice;
     }
 
     //Scenario Data
-    static ScenarioData[] _scenarioList = new ScenarioData[6];
+    static ScenarioData[] _scenarioList = new ScenarioData[(int)WorldInfo.WorldLocation.MAX];
     public static ScenarioData GetScenario(WorldInfo.WorldLocation location)
     {
-      ScenarioData data = null;
-      int index = (int)location;
-      data = _scenarioList[index];
-      return data;
+      return _scenarioList[(int)location];
     }
 
     private static void AddToScenarioList(ScenarioData scenario)
     {
-      int index = (int)scenario.Location;
-      _scenarioList[index] = scenario;
+      _scenarioList[(int)scenario.Location] = scenario;
     }
 
     //Quest Item Data
-    static QuestItemData[] _questItemList = new QuestItemData[6];
+    static QuestItemData[] _questItemList = new QuestItemData[(int)QuestItemTypes.MAX];
     public static QuestItemData GetQuestItem(QuestItemTypes type)
     {
-      QuestItemData data = null;
-      int index = (int)type;
-      data = _questItemList[index];
-      return data;
+      return _questItemList[(int)type];
     }
 
     private static void AddToQuestItemList(QuestItemData questItem)
     {
-      int index = (int)questItem.Type;
-      _questItemList[index] = questItem;
+      _questItemList[(int)questItem.Type] = questItem;
     }
 
     private static void _CreateEntityData()

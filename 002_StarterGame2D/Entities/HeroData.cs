@@ -11,7 +11,7 @@ namespace StarterGame2D.Entities
         // Hero specific stuff (field artwork, and the experience table)
         string _fieldCharacterTemplate;
         ExperienceTable _experienceTable;
-        int[] _spellKnowledge = new int[12];
+        int[] _spellKnowledge = new int[(int)SpellTypes.MAX];
 
         public HeroData():base(CreatureTypes.Hero)
         {
@@ -224,7 +224,7 @@ namespace StarterGame2D.Entities
         
         public void _ResetSpellKnowledge()
         {
-            for (int i = 0; i < 12; ++i)
+            for (int i = 0; i < (int)SpellTypes.MAX; ++i)
             {
                 _spellKnowledge[i] = 0;
             }
@@ -260,7 +260,7 @@ namespace StarterGame2D.Entities
         private void _UpdateSpellListFromSpellKnowledge()
         {
             InherentSpellList.Clear();
-            for (int i = 0; i < 12; ++i)
+            for (int i = 0; i < (int)SpellTypes.MAX; ++i)
             {
                 // Completely mastered it, dude
                 if (_spellKnowledge[i] >= 100)

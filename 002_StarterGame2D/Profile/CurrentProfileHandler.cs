@@ -86,10 +86,8 @@ namespace StarterGame2D.Profile
 
 
             // Push the recording and playback handlers on our device, but only for the main input
-            XInputRecordingDevice.FinishedInputRecordingDelegate +=
-                new XInputRecordingDevice.FinishedInputRecording(WriteInputRecording);
-            XInputPlaybackDevice.StartInputPlaybackDelegate +=
-                new XInputPlaybackDevice.StartInputPlayback(LoadInputRecording);
+            XInputRecordingDevice.FinishedInputRecordingDelegate += WriteInputRecording;
+            XInputPlaybackDevice.StartInputPlaybackDelegate += LoadInputRecording;
         }
 
         /// <summary>
@@ -544,11 +542,11 @@ namespace StarterGame2D.Profile
                     {
 
                         // Read the file stream
-                        using TextReader worldTextReader = new StreamReader(filePath);
-                        returnSaveDataItem = (T)serializer.Deserialize(worldTextReader);
+                        using TextReader textReader = new StreamReader(filePath);
+                        returnSaveDataItem = (T)serializer.Deserialize(textReader);
 
                         // Close up our stream - we are reading what we want (so no reason to rewrite)
-                        worldTextReader.Close();
+                        textReader.Close();
 
                     }
                     catch
@@ -617,13 +615,13 @@ namespace StarterGame2D.Profile
                         XmlSerializer serializer = new XmlSerializer(saveDataItem.GetType());
 
                         // World data - comes first
-                        using TextWriter worldTextWriter = new StreamWriter(filePath);
+                        using TextWriter textWriter = new StreamWriter(filePath);
 
                         // Write stuff out in this object (yay world data)
-                        serializer.Serialize(worldTextWriter, saveDataItem);
+                        serializer.Serialize(textWriter, saveDataItem);
 
                         // Close up our stream - happy endings everywhere that it belongs
-                        worldTextWriter.Close();
+                        textWriter.Close();
 
                     }
                     catch
@@ -699,7 +697,7 @@ namespace StarterGame2D.Profile
             get 
             { 
                 return m_GamerPrepStatus == GamerPrepStatus.Done &&
-                    m_GamerErrorStatus == (GamerErrorStatus.None); 
+                    m_GamerErrorStatus == GamerErrorStatus.None; 
             }
         }
 

@@ -22,10 +22,10 @@ namespace StarterGame2D.ScenarioEvents
             base._OnActivate();
             // spawn the monster in the correct place on the map
             T2DSceneObject npcTemplate = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(_templateName);
-            T2DSceneObject newNpc = (T2DSceneObject)((TorqueObject)npcTemplate).Clone();
+            T2DSceneObject newNpc = (T2DSceneObject)npcTemplate.Clone();
             TorqueObjectDatabase.Instance.Register(newNpc);
-            FieldCharacterComponent FootGuyComp = (FieldCharacterComponent)((TorqueObject)newNpc).Components.FindComponent<FieldCharacterComponent>();
-            FootGuyComp.ID = _creatureID;
+            FieldCharacterComponent npcComponent = newNpc.Components.FindComponent<FieldCharacterComponent>();
+            npcComponent.ID = _creatureID;
             
             List<T2DSceneCamera> cameraList = TorqueObjectDatabase.Instance.FindObjects<T2DSceneCamera>();
             T2DSceneCamera mainCamera = cameraList[0];

@@ -37,8 +37,8 @@ namespace StarterGame2D.ScenarioEvents
         protected override void _OnActivate()
         {
             base._OnActivate();
-            BlinkingComponent _blink = Character.SceneObject.Components.FindComponent<BlinkingComponent>() as BlinkingComponent;
-            _blink.DrainBlink();
+            BlinkingComponent blink = Character.SceneObject.Components.FindComponent<BlinkingComponent>();
+            blink.DrainBlink();
         }
 
 // ================================================================================

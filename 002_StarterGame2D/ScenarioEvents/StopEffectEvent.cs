@@ -21,8 +21,8 @@ namespace StarterGame2D.ScenarioEvents
         {
             base._OnActivate();
 
-            T2DParticleEffect MyEffect = TorqueObjectDatabase.Instance.FindObject<T2DParticleEffect>(_effectName);
-            MyEffect.StopEffect(false);
+            T2DParticleEffect effect = TorqueObjectDatabase.Instance.FindObject<T2DParticleEffect>(_effectName);
+            effect.StopEffect(false);
         }
 
         /// <summary>

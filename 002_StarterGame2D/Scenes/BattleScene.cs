@@ -67,26 +67,26 @@ namespace StarterGame2D.Scenes
 
          private bool DoFadeIn(GameTime gameTime)
         {   
-            bool needToWait = false;
+            bool bTransitionComplete = false;
             if (ScreenEffects.FullScreenTransition.Transitioning() == false)
             {
                 Utility.ButtonGuideUI.Show(Utility.GuideStrings.UseLSToSelectPressAToDecide);
-                needToWait = true;
+                bTransitionComplete = true;
             }
 
-            return needToWait && _combatUI.FadeIn(gameTime);
+            return bTransitionComplete && _combatUI.FadeIn(gameTime);
         }
 
         private bool DoFadeOut(GameTime gameTime)
         {
-            bool needToWait = false;
+            bool bTransitionComplete = false;
             if (ScreenEffects.FullScreenTransition.Transitioning() == false)
             {
                 ScreenEffects.FullScreenTransition.TransitionOut();
-                needToWait = true;
+                bTransitionComplete = true;
             }
 
-            return needToWait && _combatUI.FadeOut(gameTime);
+            return bTransitionComplete && _combatUI.FadeOut(gameTime);
         }
 
         protected override void DoCleanup()

@@ -74,7 +74,7 @@ namespace StarterGame2D.Scenes
             FullScreenTransition.TransitionIn();
 
             GetSceneStack().Pop();
-            GetSceneStack().Push(new ToqueLogoScene());
+            GetSceneStack().Push(new TorqueLogoScene());
         }
 
         #region Input fuctions

@@ -87,9 +87,9 @@ namespace StarterGame2D.Scenes
 		{
 			StarterGame2D.ScreenEffects.FullScreenTransition.TransitionIn();
 
-			GameSceneStack g = this.GetSceneStack();
-			g.Pop();
-			g.Push(new WorldMapScene());
+			GameSceneStack sceneStack = this.GetSceneStack();
+			sceneStack.Pop();
+			sceneStack.Push(new WorldMapScene());
 		}
 		#endregion
 

@@ -278,15 +278,15 @@ namespace StarterGame2D.Scenes
 
         private bool DoFadeOut(GameTime gameTime)
         {
-            bool flag = false;
+            bool bTransitionComplete = false;
             if (ScreenEffects.FullScreenTransition.Transitioning() == false)
             {
                 Sound.SoundSystem.StopMusic();
                 ScreenEffects.FullScreenTransition.TransitionOut();
-                flag = true;
+                bTransitionComplete = true;
             }
 
-            return (flag && (Dialog.DialogSystem.IsDialogTransitioning(Dialog.DialogTypes.TextMenu) == false));
+            return (bTransitionComplete && (Dialog.DialogSystem.IsDialogTransitioning(Dialog.DialogTypes.TextMenu) == false));
         }
 
 

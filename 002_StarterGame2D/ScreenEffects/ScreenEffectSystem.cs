@@ -152,13 +152,13 @@ namespace StarterGame2D.ScreenEffects
                         break;
 
                     case ScreenEffectType.Saturation:
-                        BloomPostProcessor bloomPost = (BloomPostProcessor)postProcessor;
-                        bloomPost.CombineMaterial.BaseSaturation = GetParameterValue();
+                        BloomPostProcessor saturationPost = (BloomPostProcessor)postProcessor;
+                        saturationPost.CombineMaterial.BaseSaturation = GetParameterValue();
                         break;
 
                     case ScreenEffectType.Bloom:
-                        BloomPostProcessor bloomPost2 = (BloomPostProcessor)postProcessor;
-                        bloomPost2.CombineMaterial.BloomIntensity = GetParameterValue();
+                        BloomPostProcessor bloomPost = (BloomPostProcessor)postProcessor;
+                        bloomPost.CombineMaterial.BloomIntensity = GetParameterValue();
                         break;
                 }
             }

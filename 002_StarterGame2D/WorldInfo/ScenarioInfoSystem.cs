@@ -191,13 +191,13 @@ namespace StarterGame2D.WorldInfo
             _events.Clear();
         }
 
-        public static void AddEvent(ScenarioEvent encounter)
+        public static void AddEvent(ScenarioEvent scenarioEvent)
         {
-            foreach (ScenarioEvent enc in _events)
+            foreach (ScenarioEvent evt in _events)
             {
-                if (enc.Name == encounter.Name) { return; } // no duplicates... yet, at least
+                if (evt.Name == scenarioEvent.Name) { return; } // no duplicates... yet, at least
             }
-            _events.Add(encounter);
+            _events.Add(scenarioEvent);
         }
 
         public static ScenarioEvent GetEvent(string name)
@@ -214,7 +214,7 @@ namespace StarterGame2D.WorldInfo
 
         public static void ClearCharacterList()
         {
-            _fieldCharacterList = new List<FieldCharacterComponent>(16); ;
+            _fieldCharacterList = new List<FieldCharacterComponent>(16);
         }
 
         public static void AddCharacter(FieldCharacterComponent character)
@@ -379,10 +379,10 @@ namespace StarterGame2D.WorldInfo
         {
             if (_fieldCharacterList != null)
             {
-                System.Boolean eventActive = !ScenarioInfoSystem.IsEventActive();
+                System.Boolean collisionsEnabled = !ScenarioInfoSystem.IsEventActive();
                 foreach (FieldCharacterComponent fcc in _fieldCharacterList)
                 {
-                    fcc.SceneObject.CollisionsEnabled = eventActive; // this works better for now
+                    fcc.SceneObject.CollisionsEnabled = collisionsEnabled; // this works better for now
                 }
             }
 

@@ -1,4 +1,5 @@
 using System.Xml.Serialization;
+using StarterGame2D.Entities;
 
 namespace StarterGame2D.WorldInfo
 {
@@ -9,7 +10,7 @@ namespace StarterGame2D.WorldInfo
 
         public bool[] _LocationUnlocked = new bool[(int)WorldLocation.MAX];
         public bool[] _LocationCleared = new bool[(int)WorldLocation.MAX];
-        public bool[] _QuestItemFound = new bool[(int)WorldLocation.MAX];
+        public bool[] _QuestItemFound = new bool[(int)QuestItemTypes.MAX];
         #endregion
         #region Constructor
         public WorldSaveData()
@@ -19,7 +20,7 @@ namespace StarterGame2D.WorldInfo
                 _LocationCleared[i] = false;
                 _LocationUnlocked[i] = false;
             }
-            for (int i = 0; i < (int)WorldLocation.MAX; i++)
+            for (int i = 0; i < (int)QuestItemTypes.MAX; i++)
             {
                 _QuestItemFound[i] = false;
             }

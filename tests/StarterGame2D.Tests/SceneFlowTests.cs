@@ -79,7 +79,7 @@ namespace StarterGame2D.Tests
             yield return GameHost.Until(() => GameHost.Top is CompanyLogoScene, 600, "company logo");
             GameScene company = GameHost.Top;
             yield return LogoShown(company, @"data\levels\CompanyLogo.txscene", press ? Keys.Z : Keys.None);
-            Assert.IsType<ToqueLogoScene>(GameHost.Top);
+            Assert.IsType<TorqueLogoScene>(GameHost.Top);
             GameScene torque = GameHost.Top;
             yield return UntilState(torque, GameSceneState.Update, 600);
             Assert.DoesNotContain(@"data\levels\CompanyLogo.txscene", GameHost.Game.SceneLoader.LoadedScenes);

@@ -44,21 +44,21 @@ namespace StarterGame2D.Entities.ScenarioSettings
 
             ScenarioEvent scenarioEvent = new ScenarioEvent("Intro01");
             
-            ScenarioEventEntry eventEntry1 = new KillBlinkEvent("fijiStatueFill", 0);
-            eventEntry1.AddCondition(clearCondition);
-            scenarioEvent.AddEntry(eventEntry1);
-            eventEntry1 = new KillBlinkEvent("fijiStatueFill2", 2);
-            eventEntry1.AddCondition(clearCondition);
-            scenarioEvent.AddEntry(eventEntry1);
+            ScenarioEventEntry eventEntry = new KillBlinkEvent("fijiStatueFill", 0);
+            eventEntry.AddCondition(clearCondition);
+            scenarioEvent.AddEntry(eventEntry);
+            eventEntry = new KillBlinkEvent("fijiStatueFill2", 2);
+            eventEntry.AddCondition(clearCondition);
+            scenarioEvent.AddEntry(eventEntry);
             scenarioEvent.AddEntry(new GoToEvent(""));
             eventList.Add(scenarioEvent);            
 
             
             // this is the old statue event
             scenarioEvent = new ScenarioEvent("TheOldeSpice");
-            eventEntry1 = new GoToEvent("");
-            eventEntry1.AddCondition(clearCondition);
-            scenarioEvent.AddEntry(eventEntry1);
+            eventEntry = new GoToEvent("");
+            eventEntry.AddCondition(clearCondition);
+            scenarioEvent.AddEntry(eventEntry);
             scenarioEvent.AddEntry(new PositionPartyEvent(0.5f));
             scenarioEvent.AddEntry(new CharacterMoveEvent("Sidekick", CharacterMoveEventType.Idle, FieldCharacterDirection.W, 0));
             scenarioEvent.AddEntry(new DialogEventEntry("Hero", "The Runic Magia of Delena."));

@@ -17,40 +17,40 @@ namespace StarterGame2D.Entities.ScenarioSettings
 	{
 		public static void AddEncounters(ScenarioData scenarioData)
 		{
-			List<ScenarioEncounter> e = new List<ScenarioEncounter>(4);
+			List<ScenarioEncounter> encounters = new List<ScenarioEncounter>(4);
 			ScenarioEncounter encounter;
 
 			encounter = new ScenarioEncounter("Random1", true, false);
 			encounter.AddEnemy(CreatureTypes.Troll);
-			e.Add(encounter);
+			encounters.Add(encounter);
 
 			encounter = new ScenarioEncounter("Random2", true, false);
 			encounter.AddEnemy(CreatureTypes.Troll);
 			encounter.AddEnemy(CreatureTypes.Troll);
-			e.Add(encounter);
+			encounters.Add(encounter);
 
 			encounter = new ScenarioEncounter("Random3", true, false);
 			encounter.AddEnemy(CreatureTypes.Troll);
 			encounter.AddEnemy(CreatureTypes.Troll);
-			e.Add(encounter);
+			encounters.Add(encounter);
 
 			encounter = new ScenarioEncounter("Random4", true, false);
 			encounter.AddEnemy(CreatureTypes.Troll);
 			encounter.AddEnemy(CreatureTypes.Troll);
 			encounter.AddEnemy(CreatureTypes.Troll);
-			e.Add(encounter);
+			encounters.Add(encounter);
 
 			encounter = new ScenarioEncounter("VixenBattle", false, false);
 			encounter.AddEnemy(CreatureTypes.EnemyVixen);
-			e.Add(encounter);
+			encounters.Add(encounter);
 
-			scenarioData.Encounters = e;
+			scenarioData.Encounters = encounters;
 		}
 
 
 		public static void AddEvents(ScenarioData scenarioData)
 		{
-			List<ScenarioEvent> e = new List<ScenarioEvent>(4);
+			List<ScenarioEvent> events = new List<ScenarioEvent>(4);
 			ScenarioEvent scenarioEvent;
 			ScenarioEventEntry eventEntry;
 
@@ -81,7 +81,7 @@ namespace StarterGame2D.Entities.ScenarioSettings
 			scenarioEvent.AddEntry(new CharacterMoveEvent("enemyVixen", CharacterMoveEventType.Walk, FieldCharacterDirection.S, 3f, 0.4f));
 			scenarioEvent.AddEntry(new QueueBattleEvent("VixenBattle"));
 			scenarioEvent.AddEntry(new QueueEvent("Intro02"));
-			e.Add(scenarioEvent);
+			events.Add(scenarioEvent);
 
 			scenarioEvent = new ScenarioEvent("Intro02");
 			scenarioEvent.AddEntry(new CharacterMoveEvent("Hero", CharacterMoveEventType.Idle, FieldCharacterDirection.N, 0f));
@@ -101,7 +101,7 @@ namespace StarterGame2D.Entities.ScenarioSettings
 			scenarioEvent.AddEntry(new CharacterMoveEvent("enemyVixen", CharacterMoveEventType.Idle, FieldCharacterDirection.E, 0f));
 			scenarioEvent.AddEntry(new DialogEventEntry("Hero", "We'd better get moving.  I'd rather not be in these woods after nightfall."));
 			scenarioEvent.AddEntry(new GetItemEvent(QuestItemTypes.ThirdEventClear));
-			e.Add(scenarioEvent);
+			events.Add(scenarioEvent);
 
 			scenarioEvent = new ScenarioEvent("EndScenario");
 			eventEntry = new GoToEvent("");
@@ -111,9 +111,9 @@ namespace StarterGame2D.Entities.ScenarioSettings
 			scenarioEvent.AddEntry(new DialogEventEntry("Hero", "The Runic Magia must be nearby."));
 			scenarioEvent.AddEntry(new UnlockLocationEvent(WorldLocation.DenaliCenter));
 			scenarioEvent.AddEntry(new ClearScenarioEvent(false));
-			e.Add(scenarioEvent);
+			events.Add(scenarioEvent);
 
-			scenarioData.Events = e;
+			scenarioData.Events = events;
 		}
 	}
 }

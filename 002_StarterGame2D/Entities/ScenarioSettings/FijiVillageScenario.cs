@@ -56,21 +56,21 @@ namespace StarterGame2D.Entities.ScenarioSettings
 
             ScenarioEvent evt;
             ScenarioEventEntry evtEntry;
-            EventCondition condition, condition2;
-            condition = new FoundItemCondition(QuestItemTypes.SecondEventClear);
-            condition2 = new ScenarioClearCondition(WorldLocation.FijiVillage);
+            EventCondition secondEventClearCondition, clearCondition;
+            secondEventClearCondition = new FoundItemCondition(QuestItemTypes.SecondEventClear);
+            clearCondition = new ScenarioClearCondition(WorldLocation.FijiVillage);
             
 
 
             evt = new ScenarioEvent("Intro01");
             evtEntry = new KillBlinkEvent("fijiStatueFill", 0.0f);
-            evtEntry.AddCondition(condition2);
+            evtEntry.AddCondition(clearCondition);
             evt.AddEntry(evtEntry);
             evtEntry = new KillBlinkEvent("fijiStatueFill2", 2.0f);
-            evtEntry.AddCondition(condition2);
+            evtEntry.AddCondition(clearCondition);
             evt.AddEntry(evtEntry);
             evtEntry = new GoToEvent("");
-            evtEntry.AddCondition(condition);
+            evtEntry.AddCondition(secondEventClearCondition);
             evt.AddEntry(evtEntry);
             evt.AddEntry(new CharacterMoveEvent("Hero", CharacterMoveEventType.Walk,
                 FieldCharacterDirection.N, 0.5f));
@@ -128,7 +128,7 @@ namespace StarterGame2D.Entities.ScenarioSettings
 
             evt = new ScenarioEvent("TheSyvaTix");
             evtEntry = new GoToEvent("");
-            evtEntry.AddCondition(condition2);
+            evtEntry.AddCondition(clearCondition);
             evt.AddEntry(evtEntry);
             evt.AddEntry(new PositionPartyEvent(0.5f));
             evt.AddEntry(new DialogEventEntry("Hero", "Here it is."));

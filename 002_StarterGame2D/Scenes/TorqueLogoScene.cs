@@ -6,13 +6,13 @@ using StarterGame2D.Sound;
 
 namespace StarterGame2D.Scenes
 {
-    public class ToqueLogoScene : GameScene
+    public class TorqueLogoScene : GameScene
     {
         private const string LEVEL_DATA_NAME = @"data\levels\TorqueLogo.txscene";
 
         float m_TransitionTimer;
 
-        public ToqueLogoScene()
+        public TorqueLogoScene()
         {
             m_FadeInFunction = DoFadeIn;
             m_FadeOutFunction = DoFadeOut;

@@ -3,7 +3,7 @@ namespace StarterGame2D.Combat
    /// <summary>
    /// The various states a Hero prompter can be in during its run.
    /// </summary>
-   internal enum HeroPrompState
+   internal enum HeroPromptState
    {
       Starting,
       SelectingAction,
