@@ -62,14 +62,14 @@ namespace StarterGame2D.Combat
                     case HeroPromptState.SelectingAction:
                         {
                         string dialogString = "";
-                        int choiceCount = 0;
+                        int lastChoiceIndex = 0;
                         for (int choiceIndex = 0; choiceIndex < (int)HeroActionChoice.MAX; choiceIndex++)
                             {
-                            choiceCount = choiceIndex;
+                            lastChoiceIndex = choiceIndex;
                             dialogString += _GetActionString((HeroActionChoice)choiceIndex);
 
                             // add a note indicating if they can't use this action
-                            if (choiceIndex == 1 && !HasCastableSpells())
+                            if (choiceIndex == (int)HeroActionChoice.Magic && !HasCastableSpells())
                                 {
                                 dialogString += NoSpellsAtAll() ? " [NO SPELLS]" : " [MP TOO LOW]";
                                 }
@@ -81,7 +81,7 @@ namespace StarterGame2D.Combat
                             }
 
                         // open the dialog we'll use for selecting an action
-                        _OpenDialog(choiceCount + 1, dialogString);
+                        _OpenDialog(lastChoiceIndex + 1, dialogString);
                         break;
                         }
                     case HeroPromptState.SelectingSpell:

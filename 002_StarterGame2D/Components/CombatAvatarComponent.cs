@@ -128,17 +128,17 @@ namespace StarterGame2D.Components
         {
             base.CopyTo(obj);
 
-            CombatAvatarComponent caa = obj as CombatAvatarComponent;
-            caa.IdleAnimation = IdleAnimation;
-            caa.AttackAnimation = AttackAnimation;
-            caa.MagicAnimation = MagicAnimation;
-            caa.DamagedAnimation = DamagedAnimation;
-            caa.DeathAnimation = DeathAnimation;
-            caa.IdleAnimationScale = IdleAnimationScale;
-            caa.AttackAnimationScale = AttackAnimationScale;
-            caa.MagicAnimationScale = MagicAnimationScale;
-            caa.DamagedAnimationScale = DamagedAnimationScale;
-            caa.DeathAnimationScale = DeathAnimationScale;
+            CombatAvatarComponent component = obj as CombatAvatarComponent;
+            component.IdleAnimation = IdleAnimation;
+            component.AttackAnimation = AttackAnimation;
+            component.MagicAnimation = MagicAnimation;
+            component.DamagedAnimation = DamagedAnimation;
+            component.DeathAnimation = DeathAnimation;
+            component.IdleAnimationScale = IdleAnimationScale;
+            component.AttackAnimationScale = AttackAnimationScale;
+            component.MagicAnimationScale = MagicAnimationScale;
+            component.DamagedAnimationScale = DamagedAnimationScale;
+            component.DeathAnimationScale = DeathAnimationScale;
         }
 
         public void PerformAttack()

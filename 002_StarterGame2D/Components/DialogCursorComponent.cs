@@ -29,9 +29,7 @@ namespace StarterGame2D.Components
 
 		public virtual void ProcessTick(Move move, float dt)
 		{
-			ReadOnlyArray<MoveStick> sticks = move.Sticks;
-
-			MoveStick leftStick = sticks[0];
+			MoveStick leftStick = move.Sticks[0];
 			if (Math.Abs(leftStick.Y) >= INPUT_SENSITIVITY)
 			{
 				if (move.Sticks[0].Y >= INPUT_SENSITIVITY)

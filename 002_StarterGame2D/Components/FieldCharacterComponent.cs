@@ -237,7 +237,7 @@ namespace StarterGame2D.Components
             set { _idleAnimation = value; }
         }
 
-        T2DAnimationData[] _walkAnimation = new T2DAnimationData[8];
+        T2DAnimationData[] _walkAnimation = new T2DAnimationData[(int)FieldCharacterDirection.MAX];
 
         public T2DAnimationData WalkAnimationE
         {

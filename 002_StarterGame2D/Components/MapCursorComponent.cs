@@ -209,8 +209,8 @@ namespace StarterGame2D.Components
 
 
             // Take out a list of all the world locations (skipping the first one)
-            List < WorldLocationComponent > directions = new List<WorldLocationComponent>(6);
-            for (int i = 1; i < 6; ++i)
+            List < WorldLocationComponent > candidates = new List<WorldLocationComponent>((int)WorldLocation.MAX);
+            for (int i = 1; i < (int)WorldLocation.MAX; ++i)
             {
                 // Get this for the cone selection logic
                 WorldLocationComponent target = WorldInfoSystem.GetWorldLocation((WorldLocation)i);
@@ -247,14 +247,14 @@ namespace StarterGame2D.Components
                 // Check the angle to see if we're in the cone (else we dont want this thing
                 if ( withinAngle )
                 {
-                    directions.Add(target);
+                    candidates.Add(target);
                 }                
             }
 
             // Find the best candidate to go for (lowest distance from point)
             float lowestDistance = float.MaxValue;
             WorldLocationComponent newTarget = null;
-            foreach (WorldLocationComponent target in directions)
+            foreach (WorldLocationComponent target in candidates)
             {
                 // Get the distance
                 float distance = Microsoft.Xna.Framework.Vector2.Distance(currentLocation, target.GetPosition());

@@ -57,9 +57,9 @@ namespace StarterGame2D.Components
         {
             base.CopyTo(obj);
 
-            SpiceLordComponent ss = obj as SpiceLordComponent;
-            ss.MorphToBeastAnimation = MorphToBeastAnimation;
-            ss.TargetSize = TargetSize;
+            SpiceLordComponent component = obj as SpiceLordComponent;
+            component.MorphToBeastAnimation = MorphToBeastAnimation;
+            component.TargetSize = TargetSize;
         }
 
         public void MorphToBeast()

@@ -201,9 +201,8 @@ namespace StarterGame2D.Components
         private void SetPositionFromSceneObject()
         {
 
-            TorqueObjectType typeId = _sceneObject.ObjectType;
             List<GUISceneview> foundSceneviews = TorqueObjectDatabase.Instance.FindObjects<GUISceneview>();
-            T2DSceneCamera foundCamera = (T2DSceneCamera)TorqueObjectDatabase.Instance.FindObject("Camera"); ;
+            T2DSceneCamera foundCamera = (T2DSceneCamera)TorqueObjectDatabase.Instance.FindObject("Camera");
             foreach (GUISceneview sceneView in foundSceneviews)
             {
                 if (sceneView.RenderMask.Name == "dialog")

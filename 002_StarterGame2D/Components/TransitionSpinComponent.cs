@@ -94,12 +94,12 @@ namespace StarterGame2D.Components
 			// Add this to the sceneprocess list
 			ProcessList.Instance.AddTickCallback(Owner, this);
 
-			T2DStaticSprite slidePanel = owner as T2DStaticSprite;
-			SimpleMaterial material = slidePanel.Material as SimpleMaterial;
+			T2DStaticSprite sprite = owner as T2DStaticSprite;
+			SimpleMaterial material = sprite.Material as SimpleMaterial;
 			material.IsColorBlended = true;
 
-			_baseDimensions.X = slidePanel.Size.X;
-			_baseDimensions.Y = slidePanel.Size.Y;
+			_baseDimensions.X = sprite.Size.X;
+			_baseDimensions.Y = sprite.Size.Y;
 
 			SetScale( 0.0f, true );
 

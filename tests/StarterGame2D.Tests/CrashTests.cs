@@ -7,7 +7,7 @@ using Xunit;
 namespace StarterGame2D.Tests
 {
     /// <summary>
-    /// The crash screen (issue 11, job 18), for real: the built game, started without the levels and without a sound
+    /// The crash screen, for real: the built game, started without the levels and without a sound
     /// device, fails in BeginRun and Game.Main shows the exception with ExceptionGame.
     /// </summary>
     public class CrashTests

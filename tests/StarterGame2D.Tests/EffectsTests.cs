@@ -17,7 +17,7 @@ using Xunit;
 namespace StarterGame2D.Tests
 {
     /// <summary>
-    /// Screen effects, full screen transitions and sound (issue 11, jobs 15 and 16).
+    /// Screen effects, full screen transitions and sound.
     /// </summary>
     public class EffectsTests
     {

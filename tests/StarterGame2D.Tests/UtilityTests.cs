@@ -12,7 +12,7 @@ using Xunit;
 namespace StarterGame2D.Tests
 {
     /// <summary>
-    /// ExtensionLib's utilities (issue 11, job 19): debug text, seeded random numbers, the assert listener and the
+    /// ExtensionLib's utilities: debug text, seeded random numbers, the assert listener and the
     /// sprite font drawable. Drawing is checked on the pixels of the game's Draw rendered into a target.
     /// </summary>
     public class UtilityTests
